@@ -1,0 +1,45 @@
+using UnityEngine;
+/// <summary>
+/// The constructor reads each setting from BL_CONF whatever _conf is passed, using keys built as
+/// the name plus a suffix.
+/// </summary>
+public class AD_MK : Enemy {
+
+    public float timeFiring;
+    public float weaponRotSpeed;
+    private Vector2[] positions;
+
+    public float rigthAngle;
+    public float leftAngle;
+
+    public AD_MK(string _name, EnemyConfiguration.CONF_TYPE _conf) : base(_name, _conf) {
+
+        // float.Parse throws if a key's value is not a number, so every listed key has to be
+        // present and numeric.
+        timeFiring = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_TIME_FIRING", EnemyConfiguration.CONF_TYPE.BL_CONF));
+        weaponRotSpeed = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_WEAPON_ROT_SPEED", EnemyConfiguration.CONF_TYPE.BL_CONF));
+
+        rigthAngle = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_WEAPON_RIGHT_ANGLE", EnemyConfiguration.CONF_TYPE.BL_CONF));
+        leftAngle = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_WEAPON_LEFT_ANGLE", EnemyConfiguration.CONF_TYPE.BL_CONF));
+
+    }
+
+    public Vector2[] Positions {
+        get {
+            return positions;
+        }
+
+        set {
+            positions = value;
+        }
+    }
+
+    /// <summary>
+    /// InitializePositions has the same effect as the Positions setter; the array is stored by
+    /// reference, not copied.
+    /// </summary>
+    public void InitializePositions(Vector2[] _positions) {
+        positions = _positions;
+    }
+
+}

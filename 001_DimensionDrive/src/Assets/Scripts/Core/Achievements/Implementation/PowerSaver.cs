@@ -1,0 +1,15 @@
+using DimensionDrive.Core.Achievements;
+
+namespace Assets.Scripts.Core.Achievements.Implementation
+{
+    /// <summary>
+    /// Holds no state and is not an AchievementBase. AchievementsManager never creates it.
+    /// </summary>
+    class PowerSaver
+    {
+        public PowerSaver()
+        {
+
+        }
+    }
+}

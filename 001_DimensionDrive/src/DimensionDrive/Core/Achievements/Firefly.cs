@@ -1,0 +1,67 @@
+using ObdaRex;
+using UnityEngine;
+using DimensionDrive.Core.IO;
+using DimensionDrive.Core.Configuration;
+
+namespace DimensionDrive.Core.Achievements
+{
+    /// <summary>
+    /// Counts PLAYER_JUMP events, using done and needed counts from fields 2 and 3. It checks no
+    /// game mode.
+    /// </summary>
+    public class Firefly : AchievementBase
+    {
+        #region Public Members
+        public int _jumpsDone;
+        public int _jumpsNeeded;
+        #endregion
+
+        #region Constructors
+
+        public Firefly(string achData) : base(achData)
+        {
+             AchType = AchievementsManager.EChallengeTypes.FIREFLY;
+            _jumpsDone = int.Parse(_data[2]);
+            _jumpsNeeded = int.Parse(_data[3]);
+    }
+
+        #endregion
+
+        #region Public Methods
+
+        public override void OnAddEvents()
+        {
+            if (ChallengeState == AchievementsManager.EChallengeState.IN_PROGRESS)
+            {
+                EventManager.Instance.AddEventListener(Globals.PLAYER_JUMP, OnEvent);
+            }
+        }
+
+        public override void OnInitialize()
+        {
+        }
+        #endregion
+
+        #region Private Methods
+        /// <summary>
+        /// Event listener for achievements
+        /// </summary>
+        /// <param name="evt"></param>
+        void OnEvent(ObdaRex.EventType evt)
+        {
+            // The check runs before the increment. With 0 done and 30 needed, the 31st jump
+            // completes it.
+            if (_jumpsDone >= _jumpsNeeded)
+            {
+                 OnChangeState(AchievementsManager.EChallengeState.COMPLETED_AND_HOLD);
+                 EventManager.Instance.RemoveEventListener(Globals.PLAYER_JUMP, OnEvent);
+            }
+
+            // Only the field changes. Saves write the loaded _data[2], not this count.
+            _jumpsDone++;
+
+        }
+        #endregion
+    }
+
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace DimensionDrive.Enemies.EnemyActions.Data
+{
+	/// <summary>
+	/// cannonName empty means the enemy fires from itself.
+	/// </summary>
+	[Serializable]
+	public class FireBigLaser : GenericActionData{
+		public string cannonName;
+	}
+}

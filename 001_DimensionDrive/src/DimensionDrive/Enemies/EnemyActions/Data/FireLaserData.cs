@@ -1,0 +1,14 @@
+using UnityEngine;
+using System;
+
+namespace DimensionDrive.Enemies.EnemyActions.Data
+{
+	/// <summary>
+	/// cannonName empty means the enemy fires from itself.
+	/// </summary>
+	[Serializable]
+	public class FireLaserData : GenericActionData {
+		public string cannonName;
+     
+	}
+}

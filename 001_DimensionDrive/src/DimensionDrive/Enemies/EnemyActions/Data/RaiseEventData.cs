@@ -1,0 +1,10 @@
+using System;
+
+namespace DimensionDrive.Enemies.EnemyActions.Data
+{
+	[Serializable] 
+	public class RaiseEventData : GenericActionData {
+		public string eventName;
+		public string eventData;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class VBulletColTest : MonoBehaviour {
+	void OnTriggerEnter(Collider other)
+    {
+        Debug.Log ("OnTriggerEnter");
+    }
+}
