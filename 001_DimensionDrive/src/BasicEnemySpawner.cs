@@ -21,7 +21,7 @@ public abstract class BasicEnemySpawner : EnemySpawner
     public void OnTriggerExit(Collider other)
     {
         // Enemies only spawn while the player is in the NORMAL playing state.
-        if (GameCore.Instance.player1.PlayingState == PlayerGeneric.PLAYER_PLAYING_STATES.NORMAL)//NEED TO HAVE PLAYER ON PLAY STATE TO SPAWN ENEMY
+        if (GameCore.Instance.player1.PlayingState == PlayerData.PLAYING_STATES.NORMAL)//NEED TO HAVE PLAYER ON PLAY STATE TO SPAWN ENEMY
         {
             // Skips the spawn while enemies from an earlier spawn are still alive.
             if (codePrefabList == null || codePrefabList.Count == 0)

@@ -16,6 +16,7 @@ public class BasicFire
     public enum FIRING_STATUS
     {
         FIRE,
+        READY = FIRE,
         COOLING_DOWN
     };
 

@@ -1,7 +1,6 @@
 using DarkTonic.MasterAudio;
 using DimensionDrive.Audio;
 using DimensionDrive.Audio.Enums;
-using DimensionDrive.Core.DataStructures;
 using DimensionDrive.Core.GameLogic;
 using DimensionDrive.Core.GameLogic.Interfaces;
 using DimensionDrive.UI.HUD;

@@ -14,7 +14,7 @@ public abstract class ComplexEnemySpawner : EnemySpawner
     {
 
         // Only spawns while the player is in the NORMAL state.
-        if (GameCore.Instance.player1.PlayingState == PlayerGeneric.PLAYER_PLAYING_STATES.NORMAL)//NEED TO HAVE PLAYER ON PLAY STATE TO SPAWN ENEMY
+        if (GameCore.Instance.player1.PlayingState == PlayerData.PLAYING_STATES.NORMAL)//NEED TO HAVE PLAYER ON PLAY STATE TO SPAWN ENEMY
         {
             if (other.name == "LTopCameraCollider" || other.name == "RTopCameraCollider")
             {

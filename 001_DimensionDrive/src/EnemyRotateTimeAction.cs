@@ -15,7 +15,7 @@ public class EnemyRotateTimeAction : EnemyAction, IUpdatableObject
 		set { 
 			rotateData = value;
 			// Keeps the base data field pointing at the same object as rotateData.
-			data = value as EnemyActionData ;
+			data = value as GenericActionData ;
 		}
 	}
 

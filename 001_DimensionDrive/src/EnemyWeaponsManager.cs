@@ -42,7 +42,8 @@ public class EnemyWeaponsManager : SingletonAsComponent<EnemyWeaponsManager>, II
 		PulseBullet1,
 		SimpleBulletTrail0,
 		SimpleBulletTrail1 = 32,
-		AsteroidBullet
+		AsteroidBullet,
+		None = -1
 	}
 
 	/// <summary>

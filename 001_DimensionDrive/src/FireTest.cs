@@ -1,4 +1,3 @@
-using DimensionDrive.Weapons.Base;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -201,6 +201,24 @@ public static class Globals
     public static string ACH_MILLION = "ACH_MILLION";
     public static string ACH_CINEMATIC = "ACH_CINEMATIC";
     public static string ACH_CLEAN_ENERGY = "ACH_CLEAN_ENERGY";
+    public static string ACH_FILE_NAME = "achievements.dd";
+    public static string ACH_SEPARATOR = "#";
+
+    // Level numbers and counts the achievements compare against.
+    public const int ONE = 1;
+    public const int TWO = 2;
+    public const int THREE = 3;
+    public const int FOUR = 4;
+    public const int FIVE = 5;
+    public const int SIX = 6;
+    public const int SEVEN = 7;
+    public const int EIGHT = 8;
+    public const int NINE = 9;
+    public const int TEN = 10;
+    public const int ELEVEN = 11;
+    public const int TWELVE = 12;
+    public const int THIRTEEN = 13;
+    public const int ONE_MIL = 1000000;
 
 
  

@@ -4,7 +4,6 @@ using DimensionDrive.Input;
 using DimensionDrive.Audio;
 using ObdaRex;
 using DimensionDrive.Core.Configuration;
-using DimensionDrive.DangerZone;
 using EventType = ObdaRex.EventType;
 
 /// <summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DimensionDrive.Enemies;
 
 public class TL_MK : EnemyDataBase  {
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DimensionDrive.Enemies;
 
 public class TP_MK : EnemyDataBase  {
 

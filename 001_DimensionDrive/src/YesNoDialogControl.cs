@@ -3,15 +3,10 @@ using Rewired;
 using UnityEngine;
 using UnityEngine.UI;
 using ObdaRex;
-using DimensionDrive.Core.Resources;
-using DimensionDrive.Core.SystemObjects;
 using DimensionDrive.Core.TextUtils;
-using DimensionDrive.Core.GameObjects;
-using DimensionDrive.Desktop;
 using UnityEngine.EventSystems;
 using DimensionDrive.Core.Language;
 using DimensionDrive.Input;
-using DimensionDrive.Core.Sound;
 
 /// <summary>
 /// Modal yes/no prompt that nearly pauses the game and accepts input from both players until one

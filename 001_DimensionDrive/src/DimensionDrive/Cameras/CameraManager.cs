@@ -92,7 +92,7 @@ namespace DimensionDrive.Cameras
         #region Accesors
         public static CameraManager Instance
         {
-            get { return SingletonAsComponent<CameraManager>.SingletonInstance; }
+            get { return (CameraManager)SingletonAsComponent<CameraManager>.SingletonInstance; }
             set { SingletonAsComponent<CameraManager>.SingletonInstance = value; }
         }
 

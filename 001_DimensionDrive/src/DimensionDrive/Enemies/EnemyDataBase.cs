@@ -1,7 +1,6 @@
 using System;
 using DimensionDrive.Core;
 using DimensionDrive.Core.Configuration;
-using DimensionDrive.Shared;
 
 namespace DimensionDrive.Enemies
 {

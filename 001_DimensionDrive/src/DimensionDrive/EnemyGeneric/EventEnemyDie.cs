@@ -13,6 +13,10 @@ namespace DimensionDrive.EnemyGeneric
 		public bool isLeft;
 		public bool isCollided;
 
+		public EventEnemyDie(string _type, float _pointsGiven) : this(_type, _pointsGiven, 0, false, true)
+		{
+		}
+
 		public EventEnemyDie(string _type, float _pointsGiven, float _energyGiven, bool _isLeft, bool _isCollided) : base(_type, string.Empty)
 		{
 			pointsGiven = _pointsGiven;

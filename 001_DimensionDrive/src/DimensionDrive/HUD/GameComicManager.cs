@@ -189,7 +189,7 @@ namespace DimensionDrive.HUD
             }
             comicCamera.enabled = true;
             isSmallDialog = false;
-            DDSoundManager.Instance.PlayGameSFX(SFX_GamePlay_Game.DD_Game_Comic_Appear, null, 0f, 1f, true, false);
+            DDSoundManager.Instance.PlayGameSFX(SFX_GamePlay_Game.DD_Game_Comic_Appear);
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace DimensionDrive.HUD
             }
             comicCamera.enabled = true;
             isSmallDialog = false;
-            DDSoundManager.Instance.PlayGameSFX(SFX_GamePlay_Game.DD_Game_Comic_Appear, null, 0f, 1f, true, false);
+            DDSoundManager.Instance.PlayGameSFX(SFX_GamePlay_Game.DD_Game_Comic_Appear);
         }
 
         /// <summary>
@@ -243,7 +243,7 @@ namespace DimensionDrive.HUD
             }
             comicCamera.enabled = true;
             isSmallDialog = true;
-            DDSoundManager.Instance.PlayGameSFX(SFX_GamePlay_Game.DD_Game_Comic_Appear, null, 0f, 1f, true, false);
+            DDSoundManager.Instance.PlayGameSFX(SFX_GamePlay_Game.DD_Game_Comic_Appear);
         }
 
         /// <summary>
@@ -297,7 +297,7 @@ namespace DimensionDrive.HUD
                 {
                     LeanTween.move((!isSmallDialog) ? rightObject : rightObjectSmall, Vector3.zero, comicTransitionTime).setEase(LeanTweenType.easeInOutBack).setOnComplete(OnShowNextComic);
                 }
-                DDSoundManager.Instance.PlayGameSFX(SFX_GamePlay_Game.DD_Game_Comic_Appear, null, 0f, 1f, true, false);
+                DDSoundManager.Instance.PlayGameSFX(SFX_GamePlay_Game.DD_Game_Comic_Appear);
                 return;
             }
             // A line with a null key also ends the dialog early.
@@ -309,7 +309,7 @@ namespace DimensionDrive.HUD
             // Only the left slide-out carries OnComicEnded, so the end event fires once.
             LeanTween.move((!isSmallDialog) ? leftObject : leftObjectSmall, new Vector3(-1700f, 0f, 0f), comicTransitionTime).setEase(LeanTweenType.easeInOutBack).setOnComplete(OnComicEnded);
             LeanTween.move((!isSmallDialog) ? rightObject : rightObjectSmall, new Vector3(1700f, 0f, 0f), comicTransitionTime).setEase(LeanTweenType.easeInOutBack);
-            DDSoundManager.Instance.PlayGameSFX(SFX_GamePlay_Game.DD_Game_Comic_Leave, null, 0f, 1f, true, false);
+            DDSoundManager.Instance.PlayGameSFX(SFX_GamePlay_Game.DD_Game_Comic_Leave);
         }
 
         /// <summary>

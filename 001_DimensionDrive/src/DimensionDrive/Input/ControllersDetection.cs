@@ -2,7 +2,6 @@ using UnityEngine;
 using Rewired;
 using ObdaRex;
 using UnityEngine.SceneManagement;
-using DimensionDrive.Core.Saving;
 using DimensionDrive.Core.Configuration;
 
 namespace DimensionDrive.Input

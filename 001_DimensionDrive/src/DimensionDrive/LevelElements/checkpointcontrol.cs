@@ -46,7 +46,7 @@ namespace DimensionDrive.LevelElements
         /// </summary>
         private void OnTriggerEnter(Collider other)
 		{
-			if(GameCore.Instance.player1.PlayingState== PlayingState.INGAME)
+			if(GameCore.Instance.player1.PlayingState== PlayerData.PLAYING_STATES.INGAME)
 			{
 			    if (isCrossed)
 			    {

@@ -1,14 +1,10 @@
 using DimensionDrive.Audio;
 using DimensionDrive.Audio.Enums;
-using DimensionDrive.Configurations;
 using DimensionDrive.Core;
 using DimensionDrive.Core.Achievements;
 using DimensionDrive.Core.AssetBundles;
 using DimensionDrive.Core.Configuration;
 using DimensionDrive.Core.Language;
-using DimensionDrive.Scene.StateMachines;
-using DimensionDrive.Scene.StateMachines.Levels;
-using DimensionDrive.Scene.StateMachines.MenuSM;
 using DimensionDrive.Weapons.Player;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using DimensionDrive.Audio;
 using DimensionDrive.Audio.Enums;
-using DimensionDrive.Scene.StateMachines;
 using ObdaRex;
 using UnityEngine;
 using UnityEngine.SceneManagement;

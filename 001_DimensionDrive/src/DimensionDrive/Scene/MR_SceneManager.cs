@@ -2,7 +2,6 @@ namespace DimensionDrive.Scene  {
 	using DimensionDrive.Audio.Enums;
 	using DimensionDrive.Core.Configuration;
 	using DimensionDrive.Input;
-	using DimensionDrive.Data;
 	using System;
 	using System.Collections.Generic;
 	using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DimensionDrive.Cameras;
-using DimensionDrive.Core.DataStructures;
 using DimensionDrive.Input;
 using ObdaRex;
 using UnityEngine;

@@ -2,13 +2,11 @@ using System;
 using DimensionDrive.Audio;
 using DimensionDrive.Audio.Enums;
 using DimensionDrive.Core.Configuration;
-using DimensionDrive.Core.DD_SceneManager;
 using DimensionDrive.Core.GameLogic;
 using DimensionDrive.Input;
 using DimensionDrive.UI.BossComic;
 using DimensionDrive.UI.HUD;
 using ObdaRex;
-using ObdaRex.Core.SceneManager;
 using UnityEngine;
 using EventType = ObdaRex.EventType;
 

@@ -1,6 +1,7 @@
 using DimensionDrive.Audio;
 using DimensionDrive.Core;
 using DimensionDrive.Core.Achievements;
+using DimensionDrive.Core.Configuration;
 using DimensionDrive.Core.GameLogic;
 using DimensionDrive.Core.Language;
 using DimensionDrive.Input;

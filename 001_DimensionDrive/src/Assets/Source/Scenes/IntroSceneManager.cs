@@ -1,10 +1,10 @@
 using DimensionDrive.Audio;
 using DimensionDrive.Audio.Enums;
 using DimensionDrive.Core;
+using DimensionDrive.Core.Configuration;
 using DimensionDrive.Core.GameLogic;
 using DimensionDrive.Core.Language;
 using DimensionDrive.Input;
-using DimensionDrive.Scene.StateMachines.MenuSM;
 using ObdaRex;
 using UnityEngine;
 using UnityEngine.UI;

@@ -35,6 +35,7 @@ namespace DimensionDrive.Audio.Enums
 		DD_Enemy_Fire_Burst,
 		DD_Enemy_Fire_Laser,
 		DD_Enemy_Fire_Laser_good,
+		DD_Enemy_Fire_Laser_NoScroll,
 		DD_Enemy_Fire_Slow,
 		DD_Enemy_Weapon_Impact
 	}

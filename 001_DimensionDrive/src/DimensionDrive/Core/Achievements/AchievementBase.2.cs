@@ -1,4 +1,4 @@
-using DimensionDrive.Core.IO;
+using DimensionDrive.Core.Utils;
 using ObdaRex;
 using System;
 using DimensionDrive.Core.UI.HUD;

@@ -2,7 +2,6 @@ using UnityEngine;
 using DimensionDrive.Core.Utils;
 using System.Collections.Generic;
 using ObdaRex;
-using DimensionDrive.Core.SceneManagement;
 
 namespace DimensionDrive.Core.Achievements
 {

@@ -1,7 +1,6 @@
 using System;
 using ObdaRex;
 using UnityEngine;
-using DimensionDrive.Core.IO;
 using DimensionDrive.Core.Configuration;
 
 

@@ -1,5 +1,4 @@
 using DimensionDrive.Core.Configuration;
-using DimensionDrive.Core.IO;
 using ObdaRex;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Assets.Scripts.Core.Scoring;
 using ObdaRex;
 using UnityEngine;
 using DimensionDrive.Core.Score;

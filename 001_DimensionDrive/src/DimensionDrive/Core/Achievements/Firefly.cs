@@ -1,6 +1,5 @@
 using ObdaRex;
 using UnityEngine;
-using DimensionDrive.Core.IO;
 using DimensionDrive.Core.Configuration;
 
 namespace DimensionDrive.Core.Achievements

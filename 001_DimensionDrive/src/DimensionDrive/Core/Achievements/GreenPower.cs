@@ -1,4 +1,3 @@
-using DimensionDrive.Core.IO;
 using ObdaRex;
 using System;
 using UnityEngine;

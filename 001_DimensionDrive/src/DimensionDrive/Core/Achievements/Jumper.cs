@@ -1,4 +1,3 @@
-using DimensionDrive.Core.IO;
 using DimensionDrive.Core.Score;
 using ObdaRex;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using DimensionDrive.Core.Configuration;
 using ObdaRex;
 using UnityEngine;
-using DimensionDrive.Core.IO;
 
 namespace DimensionDrive.Core.Achievements
 {

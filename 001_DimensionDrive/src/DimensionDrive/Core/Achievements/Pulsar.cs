@@ -1,4 +1,3 @@
-using DimensionDrive.Core.IO;
 using ObdaRex;
 using UnityEngine;
 using DimensionDrive.Core.Configuration;

@@ -46,7 +46,7 @@ namespace DimensionDrive.Core.Language
         {
             get
             {
-                return LocalizationManager.SingletonInstance;
+                return (LocalizationManager)LocalizationManager.SingletonInstance;
             }
             set
             {

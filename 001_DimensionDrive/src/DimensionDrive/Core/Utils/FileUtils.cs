@@ -65,6 +65,16 @@ namespace DimensionDrive.Core.Utils {
             FileController.SaveFile(fileName, dataStr);
         }
 
+        /// <summary>
+        /// Saves dataStr under fileName, then runs onSaved when one is given.
+        /// </summary>
+        public static void SaveFile(string dataStr, Action onSaved, string fileName) {
+            SaveFile(fileName, dataStr);
+            if (onSaved != null) {
+                onSaved();
+            }
+        }
+
         public static string LoadFile(string fileName) {
             return FileController.LoadFile(fileName);  
         }

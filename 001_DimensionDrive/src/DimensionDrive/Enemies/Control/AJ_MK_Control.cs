@@ -1,7 +1,6 @@
 using UnityEngine;
 using DimensionDrive.EnemyGeneric;
 using DimensionDrive.Effects;
-using DimensionDrive.Effects.Builders;
 using DimensionDrive.Core.Configuration;
 
 namespace DimensionDrive.Enemies.Control

@@ -3,7 +3,6 @@ using DimensionDrive.EnemyGeneric;
 using DimensionDrive.Enemies;
 using DimensionDrive.Core.GameLogic;
 using DimensionDrive.Effects;
-using DimensionDrive.Effects.Builders;
 using DimensionDrive.Core.Configuration;
 
 namespace DimensionDrive.Enemies.Control

@@ -2,7 +2,6 @@ using DimensionDrive.Audio;
 using DimensionDrive.Audio.Enums;
 using DimensionDrive.Enemies;
 using DimensionDrive.EnemyGeneric;
-using ObdaRex.Tools;
 using UnityEngine;
 
 namespace DimensionDrive.Enemies.Control

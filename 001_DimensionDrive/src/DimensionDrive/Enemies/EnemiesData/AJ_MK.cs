@@ -3,7 +3,6 @@ using DimensionDrive.Core;
 using UnityEngine;
 using DimensionDrive.Audio;
 using DimensionDrive.Audio.Enums;
-using DimensionDrive.SubGames;
 
 namespace DimensionDrive.Enemies.EnemiesData
 {

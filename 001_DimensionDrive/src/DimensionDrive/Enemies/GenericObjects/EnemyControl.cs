@@ -89,7 +89,7 @@ namespace DimensionDrive.Enemies.GenericObjects
             isLeftSide = transform.position.x < 1000 ? true : false;
         }
 
-        protected void Initialize(string _name, DespwanEnemyArt _onDespawnEnemy, float _vSpeed)
+        protected void Initialize(string _name, DespwanEnemyArt _onDespawnEnemy = null, float _vSpeed = 0f)
         {
             enemyName = _name;
 
@@ -100,7 +100,8 @@ namespace DimensionDrive.Enemies.GenericObjects
             SetSide();
 
             meshFlashController = transform.GetComponentsInChildren<MeshFlashController>();
-            meshFlashController.Initialize();
+            for (int i = 0; i < meshFlashController.Length; ++i)
+                meshFlashController[i].Initialize();
 
             EnemyCollision.OnEnvCollisionDLG = OnEnvCollision;
             EnemyCollision.OnPlayerBulletsDLG = OnPlayerBullets;

@@ -4,7 +4,6 @@ using DimensionDrive.Enemies.Actions;
 using DimensionDrive.Enemies.EnemyActions;
 using DimensionDrive.Enemies.EnemyActions.Data;
 using DimensionDrive.Enemies.EnemiesData;
-using DimensionDrive.Enemies.Helpers;
 using System.Collections.Generic;
 using ObdaRex;
 using UnityEngine;

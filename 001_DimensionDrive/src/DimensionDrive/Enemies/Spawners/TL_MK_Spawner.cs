@@ -1,5 +1,4 @@
 using DimensionDrive.Enemies.Control;
-using DimensionDrive.Enemies.Helpers;
 using ObdaRex;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using DimensionDrive.Core.GameLogic;
-using DimensionDrive.Core.Entity;
 using DimensionDrive.Enemies.Actions;
-using DimensionDrive.VFX;
 using ObdaRex;
 using DimensionDrive.EnemyGeneric;
 using DimensionDrive.Core.GameLogic.Interfaces;

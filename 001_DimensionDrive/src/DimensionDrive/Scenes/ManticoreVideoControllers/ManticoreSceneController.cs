@@ -5,7 +5,6 @@ using DimensionDrive.Core.GameLogic;
 using DimensionDrive.Core.GameLogic.Interfaces;
 using DimensionDrive.Input;
 using DimensionDrive.Scene;
-using DimensionDrive.Scenes.Globals;
 using DimensionDrive.Scenes.VideoControllers;
 using System.Collections;
 using ObdaRex;
@@ -53,7 +52,7 @@ namespace DimensionDrive.Scenes.ManticoreVideoControllers
             //LOAD main object 
             if (!DDSceneManager.IsMainObjectLoader())
             {
-                StartCoroutine(DDSceneManager.LoadMainObject());
+                StartCoroutine(DDSceneManager.LoadMainObject(null));
             }
 
             // Skip stays hidden until every bundle chain has finished, so leaving early cannot

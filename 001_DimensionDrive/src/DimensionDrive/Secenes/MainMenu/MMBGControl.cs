@@ -1,5 +1,4 @@
 namespace DimensionDrive.Secenes.MainMenu {
-	using ObdaRex.MainMenu;
 	using UnityEngine;
 	using ObdaRex;
 

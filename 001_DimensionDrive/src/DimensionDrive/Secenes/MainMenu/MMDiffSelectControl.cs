@@ -1,7 +1,6 @@
 namespace DimensionDrive.Secenes.MainMenu
 {
 	using DarkTonic.MasterAudio;
-	using ObdaRex.MainMenu;
 	using DimensionDrive.Core.Configuration;
 	using DimensionDrive.Audio.Enums;
 	using DimensionDrive.Input;

@@ -5,8 +5,6 @@ using ObdaRex;
 using DarkTonic.MasterAudio;
 using DarkTonic.MasterAudio.Examples;
 using DimensionDrive.Core.Configuration;
-using DimensionDrive.Core.Level;
-using DimensionDrive.Core.DynamicMusic;
 using DimensionDrive.Input;
 using DimensionDrive.UI;
 using DimensionDrive.Audio.Enums;

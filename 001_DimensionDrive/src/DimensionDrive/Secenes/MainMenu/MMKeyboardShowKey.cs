@@ -41,6 +41,6 @@ namespace DimensionDrive.Secenes.MainMenu{
 		/// REVERSE is 4, so 3 is unused; serialized fields store these numbers, so changing them
 		/// alters existing inspector choices.
 		/// </summary>
-		[SerializeField] private enum KEY_TYPES{FIRE,JUMP,DASH,REVERSE = 4}
+		private enum KEY_TYPES{FIRE,JUMP,DASH,REVERSE = 4}
 	}
 }

@@ -3,7 +3,7 @@ using DimensionDrive.Core.Configuration;
 using UnityEngine.UI;
 using DimensionDrive.Core.TextUtils;
 using DimensionDrive.Core.Score;
-using ObdaRex.Utils;
+using static ObdaRex.Utils;
 using ObdaRex;
 
 namespace DimensionDrive.Secenes.MainMenu

@@ -1,6 +1,6 @@
 using UnityEngine;
 using ObdaRex;
-using ObdaRex.Utils;
+using static ObdaRex.Utils;
 using DarkTonic.MasterAudio;
 using DimensionDrive.Audio.Enums;
 using DimensionDrive.Core.Configuration;

@@ -10,7 +10,6 @@ using DimensionDrive.Audio;
 using DimensionDrive.Audio.Enums;
 using DimensionDrive.Input;
 using DimensionDrive.Core.Language;
-using DimensionDrive.Input.Enums;
 using DimensionDrive.Core.Configuration;
 
 

@@ -1,16 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using ObdaRex;
-using DimensionDrive.Enemy;
-using DimensionDrive.Level.LayoutDescriptor;
 using DimensionDrive.Level;
-using DimensionDrive.Level.Layout;
-using DimensionDrive.Level.Loader;
-using DimensionDrive.Level.EventManager;
 
 using Rewired;
-using ObdaRex.Utils.Optmization;
-using DimensionDrive.Core.MapLocator;
 using DimensionDrive.Core.Configuration;
 using DimensionDrive.Secenes.MainMenu;
 using Opencoding.Console;

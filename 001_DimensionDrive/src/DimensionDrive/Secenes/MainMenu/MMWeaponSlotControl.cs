@@ -1,15 +1,8 @@
 using UnityEngine;
 using ObdaRex;
-using DimensionDrive.Enemy;
-using DimensionDrive.Level.LayoutDescriptor;
 using DimensionDrive.Level;
-using DimensionDrive.Level.Layout;
-using DimensionDrive.Level.Loader;
-using DimensionDrive.Level.EventManager;
 
 using Rewired;
-using ObdaRex.Utils.Optmization;
-using DimensionDrive.Core.MapLocator;
 using DimensionDrive.Weapons.Player;
 using DimensionDrive.Core.Configuration;
 

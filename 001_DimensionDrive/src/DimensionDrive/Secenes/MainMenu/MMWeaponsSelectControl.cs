@@ -6,7 +6,6 @@ using ObdaRex;
 using DarkTonic.MasterAudio;
 using DimensionDrive.Core.Configuration;
 using DimensionDrive.Audio;
-using DimensionDrive.Core.SavegameSystem;
 using DimensionDrive.Core;
 using DimensionDrive.Weapons.Player;
 using DimensionDrive.Audio.Enums;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ObdaRex.Utilites;
 using UnityEngine.UI;
 using ObdaRex;
 

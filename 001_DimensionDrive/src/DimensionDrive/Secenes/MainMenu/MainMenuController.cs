@@ -1,12 +1,9 @@
 using DimensionDrive.Audio;
-using DimensionDrive.Audio.Manager;
 using DimensionDrive.Core.AssetBundles;
 using DimensionDrive.Core.GameLogic;
-using DimensionDrive.Core.GameLogic.PCInput;
 using DimensionDrive.Core.Leaderboards;
 using DimensionDrive.Core.Language;
 using DimensionDrive.Scene;
-using DimensionDrive.Scenes.Globals;
 using System;
 using System.Collections;
 using ObdaRex;
@@ -69,7 +66,7 @@ namespace DimensionDrive.Secenes.MainMenu
                 {
                     // Any exception while starting the load is swallowed, so the listener below is
                     // still registered.
-                    StartCoroutine(DDSceneManager.LoadSceneAsync("main_menu", "MMArt"));
+                    StartCoroutine(DDSceneManager.LoadSceneAsync("main_menu", "MMArt", null));
                 }
             }
             catch (Exception) { }
@@ -97,9 +94,9 @@ namespace DimensionDrive.Secenes.MainMenu
             //wait for buttons to reorder
             yield return new WaitForSeconds(1.5f);
 
-            if (!IOController.Instance.IsControllerConnected())
+            if (!IOController.Instance.IsControllerConnected(1))
             {
-                IOController.Instance.OnShowOnShow2PWidget(OnControllersCheckEnded);
+                IOController.Instance.OnShowOnShow2PWidget(OnControllersCheckEnded, 1);
             }
             else
             {

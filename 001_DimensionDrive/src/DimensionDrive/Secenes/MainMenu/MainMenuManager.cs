@@ -4,13 +4,10 @@ using DimensionDrive.Audio.Enums;
 using DimensionDrive.Core;
 using DimensionDrive.Core.AssetBundles;
 using DimensionDrive.Core.Configuration;
-using DimensionDrive.Core.GameLogic.PCInput;
 using DimensionDrive.Core.Leaderboards;
 using DimensionDrive.Core.Language;
 using DimensionDrive.Core.TextUtils;
-using DimensionDrive.Kickstarter.AirTable;
 using DimensionDrive.Scene;
-using DimensionDrive.Scenes.Globals;
 using System;
 using System.Collections;
 using ObdaRex;
@@ -274,7 +271,7 @@ namespace DimensionDrive.Secenes.MainMenu
 
         private void OnMoveToVeraSelected()
         {
-            BGControl.OnMoveToVeraSelected();
+            BGControl.OnMoveToVeraSelected(0.5f);
         }
 
         private void OnEnableDiffMenu()

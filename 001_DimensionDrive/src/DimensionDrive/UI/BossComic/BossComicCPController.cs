@@ -5,7 +5,6 @@ using DimensionDrive.Audio.Enums;
 using DimensionDrive.Core.Configuration;
 using DimensionDrive.Core.GameLogic;
 using DimensionDrive.Core.GameLogic.Interfaces;
-using DimensionDrive.Enemy.Bosses;
 using DimensionDrive.Input;
 using ObdaRex;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using DimensionDrive.Core.Configuration;
 using DimensionDrive.Core.Score;
-using DimensionDrive.Platform.Pools;
 using ObdaRex;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using DimensionDrive.Core.Configuration;
 using DimensionDrive.Core.Language;
-using DimensionDrive.Kickstarter.AirTable;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

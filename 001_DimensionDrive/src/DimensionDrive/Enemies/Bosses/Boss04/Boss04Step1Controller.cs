@@ -6,7 +6,6 @@ using DimensionDrive.Core.GameLogic.Interfaces;
 using DimensionDrive.Enemies.Actions;
 using DimensionDrive.Enemies.EnemyActions.Data;
 using DimensionDrive.Enemies.SFX;
-using DimensionDrive.Utils;
 using DimensionDrive.Weapons.Player;
 using System.Collections;
 using System.Collections.Generic;

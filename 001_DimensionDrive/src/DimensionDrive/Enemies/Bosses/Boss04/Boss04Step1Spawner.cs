@@ -1,4 +1,3 @@
-using DimensionDrive.Core.Collisions;
 using DimensionDrive.Enemies.Actions;
 using DimensionDrive.Enemies.EnemyActions.Data;
 using ObdaRex;

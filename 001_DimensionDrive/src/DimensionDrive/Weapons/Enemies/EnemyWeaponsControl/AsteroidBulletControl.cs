@@ -3,7 +3,6 @@ using System;
 using ObdaRex;
 using DimensionDrive.Core.GameLogic;
 using DimensionDrive.Core.GameLogic.Interfaces;
-using DimensionDrive.Core.SystemObjects.GameObjectPool;
 
 namespace DimensionDrive.Weapons.Enemies.EnemyWeaponsControl
 {

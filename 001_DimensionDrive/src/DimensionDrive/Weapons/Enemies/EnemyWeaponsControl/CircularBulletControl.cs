@@ -1,6 +1,5 @@
 using UnityEngine;
 using DimensionDrive.Core.GameLogic;
-using DimensionDrive.Core.GameObjects;
 using DimensionDrive.Effects;
 
 namespace DimensionDrive.Weapons.Enemies.EnemyWeaponsControl

@@ -1,4 +1,3 @@
-using DimensionDrive.ChainReactionSystem;
 using DimensionDrive.Weapons.Player;
 using PathologicalGames;
 using ObdaRex;

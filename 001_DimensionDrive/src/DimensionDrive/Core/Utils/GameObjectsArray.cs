@@ -1,0 +1,14 @@
+using System;
+using UnityEngine;
+
+namespace DimensionDrive.Core.Utils
+{
+    /// <summary>
+    /// Wraps the array in a serializable class so it can be serialized as one field.
+    /// </summary>
+    [Serializable]
+    public class GameObjectsArray
+    {
+        public GameObject[] gameObjectsArray;
+    }
+}

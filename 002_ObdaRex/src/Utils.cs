@@ -1,0 +1,27 @@
+using UnityEngine;
+
+namespace ObdaRex
+{
+    public static class Utils
+    {
+        /// <summary>
+        /// The first object named _name below _parent, at any depth; null when there is none.
+        /// </summary>
+        public static GameObject getChildGameObject(this GameObject _parent, string _name)
+        {
+            foreach (Transform child in _parent.GetComponentsInChildren<Transform>(true))
+            {
+                if (child.gameObject != _parent && child.name == _name)
+                    return child.gameObject;
+            }
+            return null;
+        }
+
+        public static void SetLayerRecursively(GameObject _obj, int _layer)
+        {
+            _obj.layer = _layer;
+            foreach (Transform child in _obj.transform)
+                SetLayerRecursively(child.gameObject, _layer);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for LeanTween (tweens): the extension methods on GameObject (gameObject.LeanScale(...)).
+using UnityEngine;
+
+public static class LeanTweenExt
+{
+    public static LTDescr LeanScale(this GameObject gameObject, Vector3 to, float time) { return LeanTween.scale(gameObject, to, time); }
+}

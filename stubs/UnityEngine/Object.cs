@@ -1,0 +1,100 @@
+// Part of the engine stand-in: UnityEngine.Object, the base of every engine object (null test, Destroy, Instantiate, Find).
+using System;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSave = 52, HideAndDontSave = 61 }
+
+    public class Object
+    {
+        static int nextInstanceId = 1;
+        int instanceId = nextInstanceId++;
+        string objectName = "";
+        internal bool isDestroyed;
+
+        public virtual string name { get { return objectName; } set { objectName = value ?? ""; } }
+        public HideFlags hideFlags { get; set; }
+
+        // A plain copy of an object that is not part of a hierarchy (a material, a clip...), with its own identity.
+        internal Object ShallowCopy()
+        {
+            var copy = (Object)MemberwiseClone();
+            copy.instanceId = nextInstanceId++;
+            return copy;
+        }
+        public int GetInstanceID() { return instanceId; }
+
+        // A destroyed object compares equal to null, as in the engine.
+        static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.isDestroyed; }
+        public static implicit operator bool(Object o) { return !IsNull(o); }
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = IsNull(a), bn = IsNull(b);
+            if (an || bn) return an && bn;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public override bool Equals(object other)
+        {
+            if (other == null) return IsNull(this);
+            var o = other as Object;
+            return !ReferenceEquals(o, null) && this == o;
+        }
+        public override int GetHashCode() { return instanceId; }
+        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+        public static void Destroy(Object obj, float t)
+        {
+            if (ReferenceEquals(obj, null)) return;
+            World.ScheduleDestroy(obj, t);
+        }
+        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        {
+            if (ReferenceEquals(obj, null)) return;
+            World.DestroyNow(obj);
+        }
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject;
+            if (ReferenceEquals(go, null) && target is Component c) go = c.gameObject;
+            if (!ReferenceEquals(go, null)) go.transform.root.gameObject.sceneData = World.DontDestroyScene;
+        }
+
+        public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, false, null); }
+        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
+        {
+            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null);
+        }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            return Cloner.Instantiate(original, null, true, Tuple.Create(position, rotation));
+        }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+        {
+            return Cloner.Instantiate(original, parent, true, Tuple.Create(position, rotation));
+        }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+        {
+            return (T)Instantiate((Object)original, parent, worldPositionStays);
+        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Instantiate((Object)original, position, rotation);
+        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            return (T)Instantiate((Object)original, position, rotation, parent);
+        }
+
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static Object FindObjectOfType(Type type) { return World.FindObjects(type, false).FirstOrDefault(); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return World.FindObjects(typeof(T), false).Cast<T>().ToArray(); }
+        public static Object[] FindObjectsOfType(Type type) { return World.FindObjects(type, false).ToArray(); }
+    }
+}

@@ -1,0 +1,35 @@
+// Part of the engine stand-in: UnityEngine.Random (int Range exclusive of max, float Range inclusive).
+
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static System.Random generator = new System.Random();
+
+        public static void InitState(int seed) { generator = new System.Random(seed); }
+        public static int seed { set { InitState(value); } }
+
+        public static float value { get { return (float)generator.NextDouble(); } }
+        public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
+        public static float Range(float min, float max) { return min + (max - min) * (float)(generator.Next(0, 16777217) / 16777216.0); }
+
+        public static Vector3 insideUnitSphere
+        {
+            get
+            {
+                Vector3 p;
+                do p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (p.sqrMagnitude > 1f);
+                return p;
+            }
+        }
+        public static Vector2 insideUnitCircle
+        {
+            get
+            {
+                Vector2 p;
+                do p = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (p.sqrMagnitude > 1f);
+                return p;
+            }
+        }
+    }
+}

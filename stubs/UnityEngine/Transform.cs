@@ -1,0 +1,162 @@
+// Part of the engine stand-in: UnityEngine.Transform and RectTransform (the hierarchy, local and world placement).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum Space { World = 0, Self = 1 }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal Vector3 localPos = Vector3.zero;
+        internal Quaternion localRot = Quaternion.identity;
+        internal Vector3 localScl = Vector3.one;
+        internal Transform parentTransform;
+        internal readonly List<Transform> children = new List<Transform>();
+
+        public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
+        public Quaternion localRotation { get { return localRot; } set { localRot = value.Normalized(); } }
+        public Vector3 localScale { get { return localScl; } set { localScl = value; } }
+        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+
+        public Vector3 position
+        {
+            get { return parentTransform == null ? localPos : parentTransform.TransformPoint(localPos); }
+            set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+        }
+        public Quaternion rotation
+        {
+            get { return parentTransform == null ? localRot : parentTransform.rotation * localRot; }
+            set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+        }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 lossyScale { get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); } }
+
+        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+        public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
+        public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+
+        public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
+        public Vector3 InverseTransformPoint(Vector3 p) { return DivideSafe(Quaternion.Inverse(rotation) * (p - position), lossyScale); }
+        public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
+        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+        static Vector3 DivideSafe(Vector3 v, Vector3 s)
+        {
+            return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
+        }
+
+        public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+        public Transform root { get { var t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
+        public int childCount { get { return children.Count; } }
+        public Transform GetChild(int index) { return children[index]; }
+        public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
+
+        public void SetParent(Transform p) { SetParent(p, true); }
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (ReferenceEquals(p, null) || p.isDestroyed) p = null;
+            if (p == parentTransform) return;
+            if (p != null && p.IsChildOf(this)) { Debug.LogError("Cannot make a transform the child of its own descendant."); return; }
+            Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
+            bool wasActive = gameObject.activeInHierarchy;
+            var oldRootScene = root.gameObject.sceneData;
+            if (parentTransform != null) parentTransform.children.Remove(this);
+            parentTransform = p;
+            if (p != null) p.children.Add(this);
+            else gameObject.sceneData = oldRootScene;
+            if (worldPositionStays)
+            {
+                position = pos; rotation = rot;
+                localScale = p == null ? scale : DivideSafe(scale, p.lossyScale);
+            }
+            bool nowActive = gameObject.activeInHierarchy;
+            if (wasActive != nowActive) World.ActivationChanged(gameObject, nowActive);
+        }
+        public bool IsChildOf(Transform p)
+        {
+            for (var t = this; t != null; t = t.parentTransform) if (t == p) return true;
+            return false;
+        }
+
+        // Find by name or by a path of child names ("A/B/C") below this transform.
+        public Transform Find(string path)
+        {
+            Transform t = this;
+            foreach (var part in path.Split('/'))
+            {
+                if (part.Length == 0) continue;
+                Transform next = null;
+                foreach (var c in t.children) if (c.name == part) { next = c; break; }
+                if (next == null) return null;
+                t = next;
+            }
+            return t;
+        }
+
+        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            position += relativeTo == Space.World ? translation : TransformDirection(translation);
+        }
+        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
+        public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
+        public void Translate(Vector3 translation, Transform relativeTo)
+        {
+            position += relativeTo == null ? translation : relativeTo.TransformDirection(translation);
+        }
+
+        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
+        public void Rotate(Vector3 eulers, Space relativeTo)
+        {
+            var q = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self) localRotation = localRot * q;
+            else rotation = q * rotation;
+        }
+        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
+        public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
+        public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
+        {
+            var q = Quaternion.AngleAxis(angle, axis);
+            if (relativeTo == Space.Self) localRotation = localRot * q;
+            else rotation = q * rotation;
+        }
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            var q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
+        public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
+        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            var dir = worldPosition - position;
+            if (dir.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(dir, worldUp);
+        }
+
+        // Depth-first walk of this transform and the ones below it; a filter stops at a transform and its subtree.
+        internal IEnumerable<Transform> SelfAndDescendants(Func<Transform, bool> filter = null)
+        {
+            if (filter != null && !filter(this)) yield break;
+            yield return this;
+            foreach (var c in children.ToArray())
+                foreach (var d in c.SelfAndDescendants(filter)) yield return d;
+        }
+    }
+
+    public class RectTransform : Transform
+    {
+        public Vector2 anchoredPosition { get { return new Vector2(localPos.x, localPos.y); } set { localPosition = new Vector3(value.x, value.y, localPos.z); } }
+        public Vector3 anchoredPosition3D { get { return localPos; } set { localPosition = value; } }
+        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+        public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+    }
+}
