@@ -69,7 +69,7 @@ public class EnemyDataManager
 
         dataList.Add("AF_MK1", new AF_MK("AF_MK1", EnemyConfiguration.CONF_TYPE.AF_CONF));
         dataList.Add("AF_MK2", new AF_MK("AF_MK2", EnemyConfiguration.CONF_TYPE.AF_CONF));
-        dataList.Add("AF_MK3", new AF_MK("AF_MK2", EnemyConfiguration.CONF_TYPE.AF_CONF));
+        dataList.Add("AF_MK3", new AF_MK("AF_MK3", EnemyConfiguration.CONF_TYPE.AF_CONF));
 
         dataList.Add("SF_MK1", new SF_MK("SF_MK1", EnemyConfiguration.CONF_TYPE.SF_CONF));
         dataList.Add("SF_MK2", new SF_MK("SF_MK2", EnemyConfiguration.CONF_TYPE.SF_CONF));
@@ -77,19 +77,19 @@ public class EnemyDataManager
 
         dataList.Add("AB_MK1", new AB_MK("AB_MK1", EnemyConfiguration.CONF_TYPE.AB_CONF));
         dataList.Add("AB_MK2", new AB_MK("AB_MK2", EnemyConfiguration.CONF_TYPE.AB_CONF));
-        dataList.Add("AB_MK3", new AB_MK("AB_MK2", EnemyConfiguration.CONF_TYPE.AB_CONF));
+        dataList.Add("AB_MK3", new AB_MK("AB_MK3", EnemyConfiguration.CONF_TYPE.AB_CONF));
 
         dataList.Add("AT_MK1", new AT_MK("AT_MK1", EnemyConfiguration.CONF_TYPE.AT_CONF));
         dataList.Add("AT_MK2", new AT_MK("AT_MK2", EnemyConfiguration.CONF_TYPE.AT_CONF));
-        dataList.Add("AT_MK3", new AT_MK("AT_MK2", EnemyConfiguration.CONF_TYPE.AT_CONF));
+        dataList.Add("AT_MK3", new AT_MK("AT_MK3", EnemyConfiguration.CONF_TYPE.AT_CONF));
 
         dataList.Add("AV_MK1", new AV_MK("AV_MK1", EnemyConfiguration.CONF_TYPE.AV_CONF));
         dataList.Add("AV_MK2", new AV_MK("AV_MK2", EnemyConfiguration.CONF_TYPE.AV_CONF));
         dataList.Add("AV_MK3", new AV_MK("AV_MK3", EnemyConfiguration.CONF_TYPE.AV_CONF));
 
-        dataList.Add("AJ_MK1", new AJ_MK("AJ_MK1", EnemyConfiguration.CONF_TYPE.AV_CONF));
-        dataList.Add("AJ_MK2", new AJ_MK("AJ_MK2", EnemyConfiguration.CONF_TYPE.AV_CONF));
-        dataList.Add("AJ_MK3", new AJ_MK("AJ_MK3", EnemyConfiguration.CONF_TYPE.AV_CONF));
+        dataList.Add("AJ_MK1", new AJ_MK("AJ_MK1", EnemyConfiguration.CONF_TYPE.AJ_CONF));
+        dataList.Add("AJ_MK2", new AJ_MK("AJ_MK2", EnemyConfiguration.CONF_TYPE.AJ_CONF));
+        dataList.Add("AJ_MK3", new AJ_MK("AJ_MK3", EnemyConfiguration.CONF_TYPE.AJ_CONF));
     }
 
     /// <summary>

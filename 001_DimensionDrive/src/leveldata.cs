@@ -2,8 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Holds per-level movement and scroll tuning. It must be built while GameCore.CurrentLevel is
-/// between 1 and 13, because the constructor indexes by CurrentLevel - 1.
+/// Holds per-level movement and scroll tuning: one scroll slot for each level from 1 to 13.
 /// </summary>
 public class LevelData
 {
@@ -79,9 +78,11 @@ public class LevelData
 		PlayerMaxRotation = 0.25f;
 		PlayerRotationsSpeed = 300.0f;
 		// enCamScroll takes the reverse value from its slot, which is 30 by default.
-		enCamScroll = _scrollData [GameCore.Instance.CurrentLevel - 1]._enCamScrollReverse;
-		bgCamScroll = _scrollData [GameCore.Instance.CurrentLevel - 1]._bgCamScroll;
-		bgCamScrollReverse = _scrollData [GameCore.Instance.CurrentLevel - 1]._bgCamScrollReverse;
+		// The tutorial (0) and the weekly level (20) take the slot of the nearest level.
+		int slot = Mathf.Clamp(GameCore.Instance.CurrentLevel, 1, _scrollData.Length) - 1;
+		enCamScroll = _scrollData [slot]._enCamScrollReverse;
+		bgCamScroll = _scrollData [slot]._bgCamScroll;
+		bgCamScrollReverse = _scrollData [slot]._bgCamScrollReverse;
 		// Aspect ratio, for example 1920 / 1080 ≈ 1.78. The cast to float avoids integer division.
 		GameCore.Instance.SpeedRatio = Screen.width / (float)Screen.height;
 	}

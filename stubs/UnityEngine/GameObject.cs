@@ -93,13 +93,18 @@ namespace UnityEngine
 
         IEnumerable<GameObject> Descendants(bool includeInactive)
         {
-            return transform.SelfAndDescendants(includeInactive ? null : (Func<Transform, bool>)(t => t.gameObject.activeInHierarchy))
+            return transform.SelfAndDescendants(includeInactive ? null : (Func<Transform, bool>)(t => t.gameObject.ActiveForSearch))
                 .Select(t => t.gameObject);
         }
         IEnumerable<GameObject> Ancestors(bool includeInactive)
         {
             for (var t = transform; !ReferenceEquals(t, null); t = t.parent)
-                if (includeInactive || t.gameObject.activeInHierarchy) yield return t.gameObject;
+                if (includeInactive || t.gameObject.ActiveForSearch) yield return t.gameObject;
+        }
+        // A prefab asset's objects are searched by their own active flags, as the engine searches a prefab.
+        bool ActiveForSearch
+        {
+            get { return isAsset ? activeFlag && (ReferenceEquals(transform.parent, null) || transform.parent.gameObject.ActiveForSearch) : activeInHierarchy; }
         }
         static IEnumerable<Component> Collect(Type type, IEnumerable<GameObject> objects)
         {

@@ -35,8 +35,28 @@ namespace UnityEngine
             if (type == null) throw new ArgumentNullException("type");
             if (type.IsPrimitive || type == typeof(string) || type.IsArray || typeof(IList).IsAssignableFrom(type))
                 throw new ArgumentException("JSON must represent an object type.");
-            return JsonConvert.DeserializeObject(json, type, settings);
+            object result = JsonConvert.DeserializeObject(json, type, settings);
+            FillHiddenFields(json, result);
+            return result;
         }
+
+        // A field that a subclass hides with one of the same name is read from the same key too, as the engine
+        // reads every serialized field by its name (the contract holds one member a name: the base class's).
+        static void FillHiddenFields(string json, object result)
+        {
+            if (result == null) return;
+            var hidden = new List<FieldInfo>();
+            for (var t = result.GetType(); t != null && t != typeof(object); t = t.BaseType)
+                hidden.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly));
+            hidden = hidden.GroupBy(f => f.Name).Where(g => g.Count() > 1).SelectMany(g => g).ToList();
+            if (hidden.Count == 0) return;
+            var jobject = Newtonsoft.Json.Linq.JObject.Parse(json);
+            var serializer = JsonSerializer.Create(settings);
+            foreach (var f in hidden)
+                if (Cloner.IsSerialized(f) && jobject[f.Name] != null)
+                    f.SetValue(result, jobject[f.Name].ToObject(f.FieldType, serializer));
+        }
+
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             if (string.IsNullOrEmpty(json) || objectToOverwrite == null) return;

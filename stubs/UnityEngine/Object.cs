@@ -95,6 +95,13 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static Object FindObjectOfType(Type type) { return World.FindObjects(type, false).FirstOrDefault(); }
         public static T[] FindObjectsOfType<T>() where T : Object { return World.FindObjects(typeof(T), false).Cast<T>().ToArray(); }
-        public static Object[] FindObjectsOfType(Type type) { return World.FindObjects(type, false).ToArray(); }
+        // The array's element type is the type asked for, as the engine's is, so "as T[]" works.
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            Object[] found = World.FindObjects(type, false).ToArray();
+            Object[] typed = (Object[])Array.CreateInstance(type, found.Length);
+            Array.Copy(found, typed, found.Length);
+            return typed;
+        }
     }
 }

@@ -132,9 +132,12 @@ namespace UnityEngine.SceneManagement
                 if (activeSceneChanged != null) World.Guard(() => activeSceneChanged(new Scene(previous), new Scene(scene)));
             }
             World.LoadingScene = scene;
-            if (sceneLoaded != null)
-                foreach (UnityAction<Scene, LoadSceneMode> handler in sceneLoaded.GetInvocationList())
-                    World.Guard(() => handler(new Scene(scene), r.mode));
+            // The scene's objects wake before sceneLoaded: a handler that one of them adds while a test builds the scene
+            // in an earlier handler gets this scene's event too.
+            var called = new HashSet<Delegate>();
+            for (var list = sceneLoaded; list != null && list.GetInvocationList().Any(h => !called.Contains(h)); list = sceneLoaded)
+                foreach (UnityAction<Scene, LoadSceneMode> handler in list.GetInvocationList())
+                    if (called.Add(handler)) World.Guard(() => handler(new Scene(scene), r.mode));
             World.LoadingScene = null;
         }
 

@@ -1,7 +1,6 @@
 using DimensionDrive.Core.Utils;
 using ObdaRex;
 using System;
-using DimensionDrive.Core.UI.HUD;
 
 namespace DimensionDrive.Core.Achievements
 {
@@ -85,9 +84,8 @@ namespace DimensionDrive.Core.Achievements
             _achData += _data[3] + Globals.ACH_SEPARATOR;
             _achData += _data[4] + Globals.ACH_SEPARATOR;
 
-            // The file name is prefixed with TimeTrialManager's current mod value.
-            string fileName = TimeTrialManager.Instance.GetCurrentMod() + "_" + Globals.ACH_FILE_NAME;
-            FileUtils.SaveFile(_achData, null, fileName);
+            // The manager keeps every record and saves them together in the achievements file.
+            AchievementsManager.Instance.OnSaveAchievement(_achType, _achData);
         }
         #endregion
     }

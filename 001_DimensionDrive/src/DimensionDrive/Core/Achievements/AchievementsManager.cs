@@ -297,6 +297,16 @@ namespace DimensionDrive.Core.Achievements
                 }
             }
         }
+
+        /// <summary>
+        /// Puts one tracker's record in the data (the field named as its type, e.g. ONE_HUNDRED in
+        /// onehundred) and saves all of it, encoded, where OnLoadSaved reads it.
+        /// </summary>
+        public void OnSaveAchievement(EChallengeTypes type, string achData)
+        {
+            typeof(AchData).GetField(type.ToString().ToLower().Replace("_", "")).SetValue(_achievementsData, achData);
+            FileUtils.SaveFile(FileUtils.EncryptDecript(JsonUtility.ToJson(_achievementsData)), null, CONFIG_FILE_NAME);
+        }
     }
 
     /// <summary>

@@ -22,7 +22,7 @@ namespace DimensionDrive.Core.Achievements
         public Cinematic(string achData) : base(achData)
         {
             AchType = AchievementsManager.EChallengeTypes.CINEMATIC;
-            _cutsceneSeen = _data[2].Split(new string[] { "#" }, System.StringSplitOptions.RemoveEmptyEntries);
+            _cutsceneSeen = _data[2].Split(new string[] { "," }, System.StringSplitOptions.RemoveEmptyEntries);
         }
 
         #endregion

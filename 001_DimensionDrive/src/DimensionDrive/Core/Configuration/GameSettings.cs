@@ -571,6 +571,7 @@ namespace DimensionDrive.Core.Configuration
         public void SetLanguage(int _pos)
         {
             data.language = (LocalizationManager.Languages)_pos;
+            AssetBundles.AssetsBundleManager.Instance.LoadAB("localization", true);
             LocalizationManager.Instance.LoadLanguage(data.language);
         }
 

@@ -205,9 +205,8 @@ namespace DimensionDrive.Core.Score
         public int GetDrivesPoints()
         {
 
-            // Lives only gate the bonus; its size follows the cube count. Example: 2 cubes on HARD
-            // give 50000 * 1.25 = 62500.
-            float result = (GetCurrentDrives() == 0) ? 0 * pointsDiffMultiplier : (GetCurrentDataCubes() == 1) ? 10000 * pointsDiffMultiplier : (GetCurrentDataCubes() == 2) ? 50000 * pointsDiffMultiplier : (GetCurrentDataCubes() == 3) ? 100000 * pointsDiffMultiplier : 100000 * pointsDiffMultiplier;
+            // The bonus follows the lives left. Example: 2 lives on HARD give 50000 * 1.25 = 62500.
+            float result = (GetCurrentDrives() == 0) ? 0 * pointsDiffMultiplier : (GetCurrentDrives() == 1) ? 10000 * pointsDiffMultiplier : (GetCurrentDrives() == 2) ? 50000 * pointsDiffMultiplier : (GetCurrentDrives() == 3) ? 100000 * pointsDiffMultiplier : 100000 * pointsDiffMultiplier;
 
             return (int)result;
 

@@ -79,6 +79,7 @@ namespace DimensionDrive.Scenes.PromoVideoController{
 			// VideoPlayer.url unchanged.
 			_manticoreVideo = new ManticoreVideoStandalone
 			{
+				PlaybackGO = _videoMeshStandAlone,
 				FileName = "/DD_trailer_in_build.mp4"
 			};
             // Only the standalone mesh is used here. OnUpdate activates it.

@@ -61,6 +61,9 @@ namespace DimensionDrive.UI.HUD{
 			
 			rightEnergyBar.fillAmount = rightEnergy;
 			rigthEnergyText.text = Convert.ToInt32(rightEnergy*100).ToString() + "%";
+
+			CheckEnergyBars(leftEnergy, energyWarning, leftEnergyBar.gameObject, leftEnergyBar.rectTransform, leftEnergyBar);
+			CheckEnergyBars(rightEnergy, energyWarning, rightEnergyBar.gameObject, rightEnergyBar.rectTransform, rightEnergyBar);
 		}
 
 		#endregion
