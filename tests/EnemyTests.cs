@@ -371,6 +371,59 @@ namespace DimensionDrive.Tests
             Assert.Single(events, e => e.type == Globals.PLAYER_KILL_END_LEVEL_ENEMY);
         }
 
+        private static Boss03CoreController Boss03Part(GameObject boss, string name, List<Boss03SideController> sides)
+        {
+            GameObject part = Child(boss, name), core = Child(part, "Core");
+            sides.Add(LevelRig.Add<Boss03SideController>(part, "_bossCore", core, "_leftArm", Child(part, "LeftArm"), "_rightArm", Child(part, "RightArm"),
+                "_shield", Child(part, "Shield"), "_armsColControl", new[] { Child(part, "Arm").AddComponent<EnemyCollisionControl>() }, "_cannonsFX", new GameObject[0],
+                "_cannons", new[] { Child(part, "Gun") }, "_fxList", new[] { Child(part, "FX") }, "_explosionsGO", new[] { Child(part, "Blast") }));
+            return LevelRig.Add<Boss03CoreController>(core, "_blueCore", Child(core, "Blue"), "_redCore", Child(core, "Red"), "_greyCore", Child(core, "Grey"),
+                "_enemyColControl", Child(core, "Hull").AddComponent<EnemyCollisionControl>());
+        }
+
+        [Fact]
+        public void Boss03RunsItsScripts_ChangesPhaseWithItsShield_AndItsDeathEndsTheLevel()
+        {
+            Boss03Controller boss = null;
+            Level(null, null, () =>
+            {
+                GameObject go = Child(enemiesLeft, "Boss03");
+                Child(go, "Cannon");
+                List<Boss03SideController> sides = new List<Boss03SideController>();
+                Boss03CoreController[] cores = new[] { "Boss_3_TL", "Boss_3_TR", "Boss_3_BL", "Boss_3_BR" }.Select(name => Boss03Part(go, name, sides)).ToArray();
+                Func<string, TextAsset[]> file = name => new[] { Resources.Load<TextAsset>("enemies/boss03/03_boss3_" + name) };
+                Boss03TransformationData top = new Boss03TransformationData { _appearFile = file("appear")[0], _attacksLeftFiles = file("attackL"), _attacksRightFiles = file("attackR"), _shield = 10 };
+                boss = LevelRig.Add<Boss03Controller>(go, "_transformationsData", new[] { top, top, new Boss03TransformationData { _attacksLeftFiles = file("attackR"), _attacksRightFiles = file("attackR"), _shield = 10 } },
+                    "_bossSideControllers", sides.ToArray(), "_bossCoreControllers", cores, "_spawnerCollider", go.AddComponent<BoxCollider>(),
+                    "_appearGO", new[] { Child(go, "Appear") }, "energyBars", Enumerable.Range(0, 4).Select(i => Child(go, "Bar" + i)).ToArray());
+            });
+            EnemyCollisionControl[] hulls = boss.GetComponentsInChildren<EnemyCollisionControl>(true).Where(hull => hull.name == "Hull").ToArray();
+            GameObject bar = boss.transform.Find("Bar0").GetChild(0).gameObject;
+
+            boss.SendMessage("OnTriggerEnter", CameraCollider("LTopCameraCollider"));
+            Run(2f);
+            Assert.NotEmpty(EnemyManager.Instance.NoScrollLeft.GetComponentsInChildren<SimpleBulletControl>());
+            // Hits count only on the cores the script opened (top): the first shield gives way there, the left side runs its super attack, then the second transformation opens them again.
+            Hit(hulls[2], "PlayerWeapons", null, 11);
+            Assert.True(bar.activeSelf);
+            Hit(hulls[0], "PlayerWeapons", null, 11);
+            Run(1f);
+            Assert.False(bar.activeSelf);
+            Run(2.5f);
+            Assert.True(bar.activeSelf);
+            // The second shield gone, the right super attack ends with the top sides exploding and the bottom cores open for the third.
+            Hit(hulls[1], "PlayerWeapons", null, 11);
+            Run(3.2f);
+            Assert.Equal(2, PoolManager.Pools["bigExplosion0"].GetComponentsInChildren<EnemyExpBigControl>().Length);
+            Run(4.3f);
+            Assert.DoesNotContain(events, e => e.type == Globals.PLAYER_KILL_END_LEVEL_ENEMY);
+            Hit(hulls[3], "PlayerWeapons", null, 11);
+            Run(2.5f);
+            Assert.Single(events, e => e.type == Globals.PLAYER_KILL_END_LEVEL_ENEMY);
+            Run(3.5f);
+            Assert.Contains(events, e => e.type == Globals.LEVEL_ENDED);
+        }
+
         [Theory]
         [InlineData("AF_MK3", 220f)]
         [InlineData("AB_MK3", 320f)]
