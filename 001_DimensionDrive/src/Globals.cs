@@ -201,7 +201,6 @@ public static class Globals
     public static string ACH_MILLION = "ACH_MILLION";
     public static string ACH_CINEMATIC = "ACH_CINEMATIC";
     public static string ACH_CLEAN_ENERGY = "ACH_CLEAN_ENERGY";
-    public static string ACH_FILE_NAME = "achievements.dd";
     public static string ACH_SEPARATOR = "#";
 
     // Level numbers and counts the achievements compare against.

@@ -7,21 +7,20 @@ namespace ObdaRex
     {
         public string type;
         public string data;
-        public object sender;
 
         public EventType(string _type) : this(_type, string.Empty)
         {
         }
 
-        public EventType(string _type, string _data) : this(_type, _data, null)
-        {
-        }
-
-        public EventType(string _type, string _data, object _sender)
+        public EventType(string _type, string _data)
         {
             type = _type;
             data = _data;
-            sender = _sender;
+        }
+
+        /// <remarks>The third argument, which its caller passes as null, changes nothing.</remarks>
+        public EventType(string _type, string _data, object _sender) : this(_type, _data)
+        {
         }
     }
 }

@@ -92,21 +92,13 @@ namespace ObdaRex
             {
                 LoadScene(MAIN_MENU_AB, MAIN_MENU_SCENE);
             }
-            else if (_evt.type.Equals(Globals.FLOW_LOAD_CONTROLLER))
+            else if (_evt.type.Equals(Globals.FLOW_LOAD_CONTROLLER) && GameCore.Instance.IsFirstTime)
             {
                 // A new save slot sees the intro first; the intro clears the flag and comes back
                 // here.
-                if (GameCore.Instance.IsFirstTime)
-                {
-                    LoadScene(CUTSCENES_AB, INTRO_SCENE);
-                }
-                else
-                {
-                    isLevelPending = true;
-                    LoadScene(LEVELS_AB, LOADING_SCENE);
-                }
+                LoadScene(CUTSCENES_AB, INTRO_SCENE);
             }
-            else if (_evt.type.Equals(Globals.FLOW_LOAD_LEVEL))
+            else if (_evt.type.Equals(Globals.FLOW_LOAD_CONTROLLER) || _evt.type.Equals(Globals.FLOW_LOAD_LEVEL))
             {
                 isLevelPending = true;
                 LoadScene(LEVELS_AB, LOADING_SCENE);
@@ -143,11 +135,7 @@ namespace ObdaRex
         /// </summary>
         private IEnumerator LoadLevel()
         {
-            string levelAB = DDSceneManager.GetABForLevel(GameCore.Instance.CurrentLevel);
-            if (!AssetsBundleManager.Instance.IsAssetBundleLoaded(levelAB))
-            {
-                yield return AssetsBundleManager.Instance.LoadABAsync(levelAB, null, true);
-            }
+            yield return AssetsBundleManager.Instance.LoadABAsync(DDSceneManager.GetABForLevel(GameCore.Instance.CurrentLevel), null, true);
             yield return DDSceneManager.LoadSceneAsync(LEVELS_AB, LEVEL_SCENE, null, false);
         }
     }

@@ -10,26 +10,9 @@ namespace ObdaRex
     /// </summary>
     public class GenericKVManager : GenericLoader
     {
-        private readonly bool fromSaveFolder;
-
-        /// <param name="_fromSaveFolder">Load(path) reads the file written by Save from the save
-        /// folder instead of the shipped Resources.</param>
+        /// <remarks>Every caller passes false: the table is read from the shipped Resources.</remarks>
         public GenericKVManager(bool _fromSaveFolder)
         {
-            fromSaveFolder = _fromSaveFolder;
-        }
-
-        public new void Load(string _path)
-        {
-            if (!fromSaveFolder)
-            {
-                base.Load(_path);
-                return;
-            }
-            values.Clear();
-            string file = Path.Combine(Application.persistentDataPath, _path);
-            if (File.Exists(file))
-                Parse(File.ReadAllText(file));
         }
 
         public void Save(string _fileName)

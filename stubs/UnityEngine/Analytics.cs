@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok = 0, NotInitialized = 1, AnalyticsDisabled = 2, TooManyItems = 3, SizeLimitReached = 4, TooManyRequests = 5, InvalidData = 6, UnsupportedPlatform = 7 }
+    public enum AnalyticsResult { Ok = 0 }
 
     public sealed class SentEvent
     {
@@ -16,9 +16,7 @@ namespace UnityEngine.Analytics
     public static class Analytics
     {
         public static readonly List<SentEvent> SentEvents = new List<SentEvent>();
-        public static bool enabled { get; set; } = true;
 
-        public static AnalyticsResult CustomEvent(string customEventName) { return CustomEvent(customEventName, null); }
         public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
             var data = eventData == null ? new Dictionary<string, object>() : new Dictionary<string, object>(eventData);

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -36,10 +35,8 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public Transform transform { get { return transformComponent; } }
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public string tag { get { return tagName; } set { tagName = value ?? "Untagged"; } }
         public bool CompareTag(string tag) { return tagName == tag; }
-        public Scene scene { get { return new Scene(transform.root.gameObject.sceneData); } }
 
         public bool activeSelf { get { return activeFlag; } }
         public bool activeInHierarchy
@@ -69,37 +66,13 @@ namespace UnityEngine
             foreach (var c in components) if (type.IsInstanceOfType(c) && !c.isDestroyed) return c;
             return null;
         }
-        public T[] GetComponents<T>() { return Collect(typeof(T), new[] { this }).Cast<T>().ToArray(); }
-        public Component[] GetComponents(Type type) { return Collect(type, new[] { this }).ToArray(); }
-
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            return Collect(type, Descendants(includeInactive)).FirstOrDefault();
-        }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return Collect(typeof(T), Descendants(includeInactive)).Cast<T>().ToArray(); }
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return Collect(type, Descendants(includeInactive)).ToArray(); }
-
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-        public T GetComponentInParent<T>(bool includeInactive) { return (T)(object)Collect(typeof(T), Ancestors(includeInactive)).FirstOrDefault(); }
-        public Component GetComponentInParent(Type type) { return Collect(type, Ancestors(false)).FirstOrDefault(); }
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return Collect(typeof(T), Ancestors(includeInactive)).Cast<T>().ToArray(); }
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false) { return Collect(type, Ancestors(includeInactive)).ToArray(); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return (T)(object)Collect(typeof(T), Descendants(includeInactive)).FirstOrDefault(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Collect(typeof(T), Descendants(includeInactive)).Cast<T>().ToArray(); }
 
         IEnumerable<GameObject> Descendants(bool includeInactive)
         {
             return transform.SelfAndDescendants(includeInactive ? null : (Func<Transform, bool>)(t => t.gameObject.ActiveForSearch))
                 .Select(t => t.gameObject);
-        }
-        IEnumerable<GameObject> Ancestors(bool includeInactive)
-        {
-            for (var t = transform; !ReferenceEquals(t, null); t = t.parent)
-                if (includeInactive || t.gameObject.ActiveForSearch) yield return t.gameObject;
         }
         // A prefab asset's objects are searched by their own active flags, as the engine searches a prefab.
         bool ActiveForSearch
@@ -113,22 +86,14 @@ namespace UnityEngine
                     if (type.IsInstanceOfType(c) && !c.isDestroyed) yield return c;
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, object value)
         {
-            bool received = World.SendMessage(this, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            if (!World.SendMessage(this, methodName, value)) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        public void BroadcastMessage(string methodName, SendMessageOptions options)
         {
             bool received = false;
-            foreach (var go in Descendants(false).ToList()) received |= World.SendMessage(go, methodName, parameter);
+            foreach (var go in Descendants(false).ToList()) received |= World.SendMessage(go, methodName, null);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
@@ -154,10 +119,6 @@ namespace UnityEngine
                 if (ok) return go;
             }
             return null;
-        }
-        public static GameObject FindWithTag(string tag)
-        {
-            return World.LiveObjects().FirstOrDefault(g => g.tagName == tag && g.activeInHierarchy);
         }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {

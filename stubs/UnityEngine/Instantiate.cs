@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldSpace, Tuple<Vector3, Quaternion> placement)
+        internal static Object Instantiate(Object original, Tuple<Vector3, Quaternion> placement)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject;
@@ -33,13 +33,8 @@ namespace UnityEngine
                     CopyFields(pair.Key, pair.Value, map, 0);
 
             var t = root.transform;
-            if (parent != null)
-            {
-                t.parentTransform = parent;
-                parent.children.Add(t);
-            }
             if (placement != null) { t.position = placement.Item1; t.rotation = placement.Item2; }
-            else if (parent == null || worldSpace) { t.position = source.transform.position; t.rotation = source.transform.rotation; }
+            else { t.position = source.transform.position; t.rotation = source.transform.rotation; }
 
             foreach (var node in t.SelfAndDescendants())
             {
@@ -52,7 +47,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(Transform src, Dictionary<object, object> map)
         {
-            var go = new GameObject(src.name, true) { tag = src.gameObject.tag, layer = src.gameObject.layer, isStatic = src.gameObject.isStatic };
+            var go = new GameObject(src.name, true) { tag = src.gameObject.tag, layer = src.gameObject.layer };
             go.activeFlag = src.gameObject.activeSelf;
             if (src is RectTransform) World.AddComponent(go, typeof(RectTransform));
             var t = go.transform;

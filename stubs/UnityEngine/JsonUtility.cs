@@ -22,22 +22,20 @@ namespace UnityEngine
             NullValueHandling = NullValueHandling.Include,
         };
 
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-        public static string ToJson(object obj, bool prettyPrint)
+        public static string ToJson(object obj)
         {
             if (obj == null) return "";
-            return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
+            return JsonConvert.SerializeObject(obj, Formatting.None, settings);
         }
-        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
-        public static object FromJson(string json, Type type)
+        public static T FromJson<T>(string json)
         {
-            if (string.IsNullOrEmpty(json)) return null;
-            if (type == null) throw new ArgumentNullException("type");
+            if (string.IsNullOrEmpty(json)) return default(T);
+            var type = typeof(T);
             if (type.IsPrimitive || type == typeof(string) || type.IsArray || typeof(IList).IsAssignableFrom(type))
                 throw new ArgumentException("JSON must represent an object type.");
             object result = JsonConvert.DeserializeObject(json, type, settings);
             FillHiddenFields(json, result);
-            return result;
+            return (T)result;
         }
 
         // A field that a subclass hides with one of the same name is read from the same key too, as the engine
@@ -55,12 +53,6 @@ namespace UnityEngine
             foreach (var f in hidden)
                 if (Cloner.IsSerialized(f) && jobject[f.Name] != null)
                     f.SetValue(result, jobject[f.Name].ToObject(f.FieldType, serializer));
-        }
-
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrEmpty(json) || objectToOverwrite == null) return;
-            JsonConvert.PopulateObject(json, objectToOverwrite, settings);
         }
 
         sealed class EngineContractResolver : DefaultContractResolver

@@ -21,7 +21,7 @@ namespace UnityEngine
             Invokes.Clear();
             AsyncOperations.Clear();
             UnityEngine.Analytics.Analytics.SentEvents.Clear();
-            AssetBundle.UnloadAllAssetBundles(true);
+            AssetBundle.UnloadAll();
             Resources.Reset();
             SceneManager.ResetScenes();
             Time.Reset();
@@ -34,23 +34,20 @@ namespace UnityEngine
             Time.BeginFrame(deltaTime);
             Input.BeginFrame();
             World.RunStarts();
-            float fixedStep = Time.fixedDeltaTime;
             int fixedCount = 0;
-            while (fixedStep > 0f && Time.fixedPending + 1e-6f >= fixedStep && fixedCount++ < 50)
+            while (Time.fixedPending + 1e-6f >= Time.fixedDeltaTime && fixedCount++ < 50)
             {
-                Time.BeginFixed(fixedStep);
+                Time.BeginFixed();
                 World.Broadcast("FixedUpdate");
-                Coroutines.Run(Coroutines.Phase.Fixed);
                 Time.EndFixed();
             }
             World.RunStarts();
             World.Broadcast("Update");
             Invokes.Run();
-            Coroutines.Run(Coroutines.Phase.Update);
+            Coroutines.Run();
             World.EngineFrame(Time.deltaTime);
             World.Broadcast("LateUpdate");
             World.Broadcast("OnGUI");
-            Coroutines.Run(Coroutines.Phase.EndOfFrame);
             World.ProcessDestroys();
             AsyncOperations.Process();
             SceneManager.ProcessLoads();
@@ -67,12 +64,7 @@ namespace UnityEngine
 
     internal sealed class SceneData
     {
-        static int nextHandle = 1;
-        public readonly int handle = nextHandle++;
         public string name = "";
-        public string path = "";
-        public int buildIndex = -1;
-        public bool isLoaded = true;
     }
 
     internal static class World
@@ -80,7 +72,7 @@ namespace UnityEngine
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Behaviour> behaviours = new List<Behaviour>();
         static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
-        internal static readonly SceneData DontDestroyScene = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1 };
+        internal static readonly SceneData DontDestroyScene = new SceneData { name = "DontDestroyOnLoad" };
         internal static SceneData ActiveScene = new SceneData();
         internal static SceneData LoadingScene;   // while sceneLoaded runs, new objects belong to the scene loaded
 
@@ -91,11 +83,12 @@ namespace UnityEngine
         }
         internal static GameObject[] LiveObjects() { return objects.Where(o => !o.isDestroyed).ToArray(); }
 
-        internal static IEnumerable<Object> FindObjects(Type type, bool includeInactive)
+        // The active objects and their components of that type.
+        internal static IEnumerable<Object> FindObjects(Type type)
         {
             foreach (var go in LiveObjects())
             {
-                if (!includeInactive && !go.activeInHierarchy) continue;
+                if (!go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) yield return go;
                 foreach (var c in go.components.ToArray())
                     if (type.IsInstanceOfType(c) && !c.isDestroyed) yield return c;
@@ -112,8 +105,7 @@ namespace UnityEngine
             if (type == typeof(Transform)) return go.transform;
             if (type == typeof(RectTransform)) return MakeRectTransform(go);
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && go.GetComponent(t) == null) go.AddComponent(t);
+                if (go.GetComponent(req.m_Type0) == null) go.AddComponent(req.m_Type0);
             Component c;
             try { c = (Component)Activator.CreateInstance(type, true); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
@@ -369,7 +361,7 @@ namespace UnityEngine
         internal static void CallMessage(MonoBehaviour target, MethodInfo method, object value)
         {
             if (Invoke(target, method, value) is IEnumerator routine && typeof(IEnumerator).IsAssignableFrom(method.ReturnType))
-                Coroutines.Start(target, routine, method.Name);
+                Coroutines.Start(target, routine);
         }
 
         internal static object Invoke(MonoBehaviour target, MethodInfo method, object value)
@@ -380,7 +372,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Debug.LogException(e.InnerException ?? e, target);
+                Debug.LogException(e.InnerException ?? e);
                 return null;
             }
         }

@@ -5,25 +5,18 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine); }
+        public Coroutine StartCoroutine(string methodName)
         {
             var method = Messages.Find(GetType(), methodName);
             if (method == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            var routine = Messages.Invoke(this, method, value) as IEnumerator;
-            return routine == null ? null : Coroutines.Start(this, routine, methodName);
+            var routine = Messages.Invoke(this, method, null) as IEnumerator;
+            return routine == null ? null : Coroutines.Start(this, routine);
         }
         public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => c.root == routine); }
-        public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.methodName == methodName); }
         public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
 
         public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Invokes.Add(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Invokes.Cancel(this, null); }
-        public void CancelInvoke(string methodName) { Invokes.Cancel(this, methodName); }
-        public bool IsInvoking() { return Invokes.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return Invokes.IsInvoking(this, methodName); }
     }
 }

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { None = 0, HideInHierarchy = 1 }
 
     public class Object
     {
@@ -23,7 +23,6 @@ namespace UnityEngine
             copy.instanceId = nextInstanceId++;
             return copy;
         }
-        public int GetInstanceID() { return instanceId; }
 
         // A destroyed object compares equal to null, as in the engine.
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.isDestroyed; }
@@ -50,12 +49,6 @@ namespace UnityEngine
             if (ReferenceEquals(obj, null)) return;
             World.ScheduleDestroy(obj, t);
         }
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            if (ReferenceEquals(obj, null)) return;
-            World.DestroyNow(obj);
-        }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;
@@ -63,42 +56,23 @@ namespace UnityEngine
             if (!ReferenceEquals(go, null)) go.transform.root.gameObject.sceneData = World.DontDestroyScene;
         }
 
-        public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, false, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null);
-        }
+        public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            return Cloner.Instantiate(original, null, true, Tuple.Create(position, rotation));
-        }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, true, Tuple.Create(position, rotation));
+            return Cloner.Instantiate(original, Tuple.Create(position, rotation));
         }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
-        }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Instantiate((Object)original, position, rotation);
         }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
-        }
 
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type) { return World.FindObjects(type, false).FirstOrDefault(); }
-        public static T[] FindObjectsOfType<T>() where T : Object { return World.FindObjects(typeof(T), false).Cast<T>().ToArray(); }
+        public static T FindObjectOfType<T>() where T : Object { return (T)World.FindObjects(typeof(T)).FirstOrDefault(); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return World.FindObjects(typeof(T)).Cast<T>().ToArray(); }
         // The array's element type is the type asked for, as the engine's is, so "as T[]" works.
         public static Object[] FindObjectsOfType(Type type)
         {
-            Object[] found = World.FindObjects(type, false).ToArray();
+            Object[] found = World.FindObjects(type).ToArray();
             Object[] typed = (Object[])Array.CreateInstance(type, found.Length);
             Array.Copy(found, typed, found.Length);
             return typed;

@@ -4,12 +4,8 @@ namespace UnityEngine
 {
     public static class Random
     {
-        static System.Random generator = new System.Random();
+        static readonly System.Random generator = new System.Random();
 
-        public static void InitState(int seed) { generator = new System.Random(seed); }
-        public static int seed { set { InitState(value); } }
-
-        public static float value { get { return (float)generator.NextDouble(); } }
         public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
         public static float Range(float min, float max) { return min + (max - min) * (float)(generator.Next(0, 16777217) / 16777216.0); }
 
@@ -19,15 +15,6 @@ namespace UnityEngine
             {
                 Vector3 p;
                 do p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (p.sqrMagnitude > 1f);
-                return p;
-            }
-        }
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                Vector2 p;
-                do p = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (p.sqrMagnitude > 1f);
                 return p;
             }
         }

@@ -14,8 +14,6 @@ namespace UnityEngine
     {
         readonly byte[] data;
 
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(string name, byte[] bytes) { this.name = name; data = bytes; }
 
         public string text
@@ -26,7 +24,6 @@ namespace UnityEngine
                 return Encoding.UTF8.GetString(data, bom, data.Length - bom);
             }
         }
-        public byte[] bytes { get { return data; } }
         public override string ToString() { return text; }
     }
 
@@ -43,50 +40,26 @@ namespace UnityEngine
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-        public static Object Load(string path, Type systemTypeInstance)
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object
         {
-            return Assets.Load(Root, path, systemTypeInstance, blanks, "Resources/");
-        }
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            var request = new ResourceRequest { loaded = Load(path, type) };
+            var request = new ResourceRequest { loaded = Load(path, typeof(T)) };
             AsyncOperations.CompleteNextFrame(request);
             return request;
         }
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            var op = new AsyncOperation();
-            AsyncOperations.CompleteNextFrame(op);
-            return op;
-        }
 
         internal static void Reset() { blanks.Clear(); }
-    }
 
-    // Finding shipped text assets in a folder, and making the blank art assets (shared by Resources and AssetBundle).
-    internal static class Assets
-    {
-        internal static Object Load(string root, string path, Type type, Dictionary<string, Object> blanks, string keyPrefix)
+        static Object Load(string path, Type type)
         {
             if (path == null) return null;
             if (type == typeof(Object) || type == typeof(TextAsset))
             {
-                var file = FindFile(root, path);
-                if (file != null) return ReadText(file);
+                var file = Assets.FindFile(Root, path);
+                if (file != null) return Assets.ReadText(file);
                 if (type == typeof(TextAsset)) return null;
                 type = typeof(GameObject);
             }
-            if (type == typeof(TextAsset) || !typeof(Object).IsAssignableFrom(type) || type.IsAbstract) return null;
-            if (typeof(Component).IsAssignableFrom(type))
-            {
-                // A component asked for is the one on the prefab's root.
-                var prefab = (GameObject)Load(root, path, typeof(GameObject), blanks, keyPrefix);
-                return prefab.GetComponent(type) ?? prefab.AddComponent(type);
-            }
-            string key = keyPrefix + path + "|" + type.FullName;
+            string key = path + "|" + type.FullName;
             Object blank;
             if (!blanks.TryGetValue(key, out blank) || blank == null)
             {
@@ -101,7 +74,11 @@ namespace UnityEngine
             }
             return blank;
         }
+    }
 
+    // Finding shipped text assets in a folder (shared by Resources and AssetBundle).
+    internal static class Assets
+    {
         // The file at root/path with any extension (not .meta), matched exactly, then ignoring case.
         internal static string FindFile(string root, string path)
         {
@@ -126,7 +103,7 @@ namespace UnityEngine
     internal static class AsyncOperations
     {
         static readonly List<AsyncOperation> pending = new List<AsyncOperation>();
-        internal static void CompleteNextFrame(AsyncOperation op) { op.progress = 0.5f; pending.Add(op); }
+        internal static void CompleteNextFrame(AsyncOperation op) { pending.Add(op); }
         internal static void Process()
         {
             var due = pending.ToArray();

@@ -3,23 +3,20 @@ namespace UnityEngine
 {
     public static class Time
     {
+        internal const float fixedDeltaTime = 0.02f;
+        const float maximumDeltaTime = 1f / 3f;
         static float frameDelta, frameUnscaledDelta, levelLoadTime;
         static bool inFixed;
         internal static float fixedPending;
-        internal static int fixedStepCount;
 
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
         public static float deltaTime { get { return inFixed ? fixedDeltaTime : frameDelta; } }
         public static float unscaledDeltaTime { get { return frameUnscaledDelta; } }
         public static float time { get; private set; }
-        public static float fixedTime { get; private set; }
         public static float unscaledTime { get; private set; }
+        public static int frameCount { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-        public static int frameCount { get; private set; }
-        public static bool inFixedTimeStep { get { return inFixed; } }
 
         internal static void BeginFrame(float unscaledDelta)
         {
@@ -30,12 +27,10 @@ namespace UnityEngine
             time += frameDelta;
             fixedPending += frameDelta;
         }
-        internal static void BeginFixed(float step)
+        internal static void BeginFixed()
         {
             inFixed = true;
-            fixedTime += step;
-            fixedPending -= step;
-            fixedStepCount++;
+            fixedPending -= fixedDeltaTime;
         }
         internal static void EndFixed() { inFixed = false; }
         internal static void LevelLoaded() { levelLoadTime = time; }
@@ -43,11 +38,10 @@ namespace UnityEngine
         internal static void Reset()
         {
             frameDelta = frameUnscaledDelta = levelLoadTime = fixedPending = 0f;
-            time = fixedTime = unscaledTime = 0f;
-            frameCount = fixedStepCount = 0;
+            time = unscaledTime = 0f;
+            frameCount = 0;
             inFixed = false;
             timeScale = 1f;
-            fixedDeltaTime = 0.02f;
         }
     }
 }

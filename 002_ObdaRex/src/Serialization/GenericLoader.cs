@@ -31,12 +31,7 @@ namespace ObdaRex.Serialization
                 Debug.LogError("Key-value file not found: " + _name);
                 return;
             }
-            Parse(_asset.text);
-        }
-
-        protected void Parse(string _text)
-        {
-            foreach (string line in _text.Split('\n'))
+            foreach (string line in _asset.text.Split('\n'))
             {
                 int separator = line.IndexOf('=');
                 if (separator > 0)

@@ -4,11 +4,5 @@ using UnityEngine;
 
 public class AmplifyColorEffect : MonoBehaviour
 {
-    float blendAmount;
-
-    public float BlendAmount
-    {
-        get { return blendAmount; }
-        set { blendAmount = Mathf.Clamp01(value); }
-    }
+    public float BlendAmount { get; set; }
 }

@@ -12,32 +12,12 @@ static class Easing
     {
         switch (type)
         {
-            case LeanTweenType.easeInQuad: return t * t;
             case LeanTweenType.easeOutQuad: return t * (2f - t);
             case LeanTweenType.easeInOutQuad: return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
-            case LeanTweenType.easeInCubic: return t * t * t;
-            case LeanTweenType.easeOutCubic: return 1f + Pow(t - 1f, 3);
-            case LeanTweenType.easeInOutCubic: return t < 0.5f ? 4f * t * t * t : 1f + Pow(2f * t - 2f, 3) / 2f;
-            case LeanTweenType.easeInQuart: return Pow(t, 4);
-            case LeanTweenType.easeOutQuart: return 1f - Pow(t - 1f, 4);
-            case LeanTweenType.easeInOutQuart: return t < 0.5f ? 8f * Pow(t, 4) : 1f - 8f * Pow(t - 1f, 4);
-            case LeanTweenType.easeInQuint: return Pow(t, 5);
-            case LeanTweenType.easeOutQuint: return 1f + Pow(t - 1f, 5);
-            case LeanTweenType.easeInOutQuint: return t < 0.5f ? 16f * Pow(t, 5) : 1f + 16f * Pow(t - 1f, 5);
-            case LeanTweenType.easeInSine: return 1f - (float)Math.Cos(t * PI / 2f);
             case LeanTweenType.easeOutSine: return (float)Math.Sin(t * PI / 2f);
             case LeanTweenType.easeInOutSine: return -((float)Math.Cos(PI * t) - 1f) / 2f;
-            case LeanTweenType.easeInExpo: return t <= 0f ? 0f : (float)Math.Pow(2, 10f * (t - 1f));
-            case LeanTweenType.easeOutExpo: return t >= 1f ? 1f : 1f - (float)Math.Pow(2, -10f * t);
-            case LeanTweenType.easeInOutExpo:
-                if (t <= 0f || t >= 1f) return t;
-                return t < 0.5f ? (float)Math.Pow(2, 20f * t - 10f) / 2f : (2f - (float)Math.Pow(2, -20f * t + 10f)) / 2f;
             case LeanTweenType.easeInCirc: return 1f - (float)Math.Sqrt(1f - t * t);
             case LeanTweenType.easeOutCirc: return (float)Math.Sqrt(1f - (t - 1f) * (t - 1f));
-            case LeanTweenType.easeInOutCirc:
-                return t < 0.5f ? (1f - (float)Math.Sqrt(1f - 4f * t * t)) / 2f
-                                : ((float)Math.Sqrt(1f - Pow(-2f * t + 2f, 2)) + 1f) / 2f;
-            case LeanTweenType.easeInBounce: return 1f - OutBounce(1f - t);
             case LeanTweenType.easeOutBounce: return OutBounce(t);
             case LeanTweenType.easeInOutBounce: return t < 0.5f ? (1f - OutBounce(1f - 2f * t)) / 2f : (1f + OutBounce(2f * t - 1f)) / 2f;
             case LeanTweenType.easeInBack: return t * t * ((Back + 1f) * t - Back);
@@ -48,19 +28,9 @@ static class Easing
                 return t < 0.5f ? Pow(2f * t, 2) * ((c + 1f) * 2f * t - c) / 2f
                                 : (Pow(2f * t - 2f, 2) * ((c + 1f) * (2f * t - 2f) + c) + 2f) / 2f;
             }
-            case LeanTweenType.easeInElastic:
-                if (t <= 0f || t >= 1f) return t;
-                return -(float)Math.Pow(2, 10f * t - 10f) * (float)Math.Sin((t * 10f - 10.75f) * (2f * PI / 3f));
             case LeanTweenType.easeOutElastic:
                 if (t <= 0f || t >= 1f) return t;
                 return (float)Math.Pow(2, -10f * t) * (float)Math.Sin((t * 10f - 0.75f) * (2f * PI / 3f)) + 1f;
-            case LeanTweenType.easeInOutElastic:
-            {
-                if (t <= 0f || t >= 1f) return t;
-                float s = (float)Math.Sin((20f * t - 11.125f) * (2f * PI / 4.5f));
-                return t < 0.5f ? -((float)Math.Pow(2, 20f * t - 10f) * s) / 2f
-                                : (float)Math.Pow(2, -20f * t + 10f) * s / 2f + 1f;
-            }
             case LeanTweenType.easeShake: return (float)Math.Sin(2f * PI * t);
             default: return t;
         }

@@ -42,8 +42,7 @@ public class LTDescr
     public LTDescr setOrientToPath(bool doesOrient) { orientToPath = doesOrient; return this; }
     public LTDescr setOrientToPath2d(bool doesOrient2d) { orientToPath2d = doesOrient2d; return this; }
 
-    public LTDescr setLoopPingPong() { return setLoopPingPong(-1); }
-    public LTDescr setLoopPingPong(int loops)
+    public LTDescr setLoopPingPong(int loops = -1)
     {
         loop = Loop.PingPong;
         loopCount = loops == 0 ? 1 : loops;

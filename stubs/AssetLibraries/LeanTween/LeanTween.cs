@@ -21,7 +21,6 @@ public static class LeanTween
         {
             if (hadRunner) tweens.Clear();
             runner = new GameObject("~LeanTween");
-            runner.hideFlags = HideFlags.HideAndDontSave;
             runner.AddComponent<LeanTweenRunner>();
             UnityEngine.Object.DontDestroyOnLoad(runner);
             hadRunner = true;
@@ -262,9 +261,7 @@ public static class LeanTween
         foreach (var t in tweens) if (t.uniqueId == uniqueId && t.target == gameObject) t.done = true;
     }
 
-    public static void cancel(int uniqueId) { cancel(uniqueId, false); }
-
-    public static void cancel(int uniqueId, bool callOnComplete)
+    public static void cancel(int uniqueId, bool callOnComplete = false)
     {
         foreach (var t in tweens.ToArray())
         {

@@ -1,17 +1,13 @@
 // Stand-in for LeanTween (tweens): the ease types. Data files name them (EnemyMoveLTCurve and EnemyBanking parse the
-// names), so the whole standard set is here; notUsed eases linearly.
+// names), so the ones the game and its data name are here; notUsed and linear ease linearly.
 public enum LeanTweenType
 {
     notUsed, linear,
-    easeInQuad, easeOutQuad, easeInOutQuad,
-    easeInCubic, easeOutCubic, easeInOutCubic,
-    easeInQuart, easeOutQuart, easeInOutQuart,
-    easeInQuint, easeOutQuint, easeInOutQuint,
-    easeInSine, easeOutSine, easeInOutSine,
-    easeInExpo, easeOutExpo, easeInOutExpo,
-    easeInCirc, easeOutCirc, easeInOutCirc,
-    easeInBounce, easeOutBounce, easeInOutBounce,
+    easeOutQuad, easeInOutQuad,
+    easeOutSine, easeInOutSine,
+    easeInCirc, easeOutCirc,
+    easeOutBounce, easeInOutBounce,
     easeInBack, easeOutBack, easeInOutBack,
-    easeInElastic, easeOutElastic, easeInOutElastic,
+    easeOutElastic,
     easeShake
 }

@@ -13,21 +13,16 @@ namespace DarkTonic.MasterAudio
         public static readonly List<string> SoundsPlayed = new List<string>();
         public static readonly Dictionary<string, List<string>> Playlists = new Dictionary<string, List<string>>();
 
-        public static bool PlaySound(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null)
+        public static void PlaySound(string sType) { Play(sType); }
+
+        public static void PlaySoundAndForget(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null)
         {
-            return Play(sType);
+            Play(sType);
         }
 
-        public static bool PlaySoundAndForget(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null)
+        static void Play(string sType)
         {
-            return Play(sType);
-        }
-
-        static bool Play(string sType)
-        {
-            if (string.IsNullOrEmpty(sType)) return false;
-            SoundsPlayed.Add(sType);
-            return true;
+            if (!string.IsNullOrEmpty(sType)) SoundsPlayed.Add(sType);
         }
 
         public static void StopAllPlaylists()

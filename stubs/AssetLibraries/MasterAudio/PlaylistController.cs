@@ -14,7 +14,6 @@ namespace DarkTonic.MasterAudio
 
         float fadeFrom, fadeTarget, fadeTime, fadeElapsed;
 
-        public string CurrentPlaylistName { get; private set; }
         public string CurrentClipName { get; private set; }
         public bool IsPlaying { get; private set; }
         public bool LoopingCurrentSong { get; private set; }
@@ -69,7 +68,6 @@ namespace DarkTonic.MasterAudio
 
         internal void StartPlaylist(string playlistName)
         {
-            CurrentPlaylistName = playlistName;
             List<string> songs;
             if (MasterAudio.Playlists.TryGetValue(playlistName, out songs) && songs.Count > 0) TriggerPlaylistClip(songs[0]);
             else Debug.LogError("MasterAudio: playlist " + playlistName + " has no songs");

@@ -3,7 +3,6 @@
 // The console's own part, typing a command, is Opencoding.Console.DebugConsole.RunCommand.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 
 namespace Opencoding.CommandHandlerSystem
@@ -19,7 +18,6 @@ namespace Opencoding.CommandHandlerSystem
         internal sealed class Command
         {
             public string name;
-            public string description;
             public MethodInfo method;
             public object target;
         }
@@ -28,19 +26,14 @@ namespace Opencoding.CommandHandlerSystem
 
         public static void RegisterCommandHandlers(object obj)
         {
-            if (obj != null) Register(obj.GetType(), obj);
-        }
-
-        internal static void Register(Type type, object target)
-        {
+            if (obj == null) return;
             const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-            for (var t = type; t != null && t != typeof(object); t = t.BaseType)
+            for (var t = obj.GetType(); t != null && t != typeof(object); t = t.BaseType)
                 foreach (var m in t.GetMethods(flags | BindingFlags.DeclaredOnly))
                 {
-                    var attr = m.GetCustomAttribute<CommandHandlerAttribute>();
-                    if (attr == null || (!m.IsStatic && target == null)) continue;
+                    if (m.GetCustomAttribute<CommandHandlerAttribute>() == null) continue;
                     commands.RemoveAll(c => string.Equals(c.name, m.Name, StringComparison.OrdinalIgnoreCase));
-                    commands.Add(new Command { name = m.Name, description = attr.Description, method = m, target = m.IsStatic ? null : target });
+                    commands.Add(new Command { name = m.Name, method = m, target = m.IsStatic ? null : obj });
                 }
         }
 
@@ -58,17 +51,9 @@ namespace Opencoding.CommandHandlerSystem
 
 namespace Opencoding.CommandHandlers
 {
-    // The console's built-in commands.
+    // The console's built-in commands' namespace: the game imports it (MMVeraDCControl, MMVeraShipsControl) and uses
+    // nothing in it.
     public static class BuiltInCommandHandlers
     {
-        [Opencoding.CommandHandlerSystem.CommandHandler(Description = "Lists the commands")]
-        static void Help()
-        {
-            foreach (var c in Opencoding.CommandHandlerSystem.CommandHandlers.All.OrderBy(c => c.name))
-            {
-                var args = string.Join(" ", c.method.GetParameters().Select(p => "<" + p.Name + ">"));
-                UnityEngine.Debug.Log(c.name + (args.Length > 0 ? " " + args : "") + (string.IsNullOrEmpty(c.description) ? "" : " - " + c.description));
-            }
-        }
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for PathologicalGames' PoolManager (pooling): a prefab pool, the spawned and despawned instances of one
 // prefab. preloadAmount instances are made (inactive) when the pool is added to a SpawnPool. Culling is done at
-// despawn: with cullDespawned (or spawnMethod CullDespawned) a despawned instance beyond cullAbove instances in all is
-// destroyed. limitInstances caps the instances at limitAmount (Spawn then gives null).
+// despawn: with cullDespawned a despawned instance beyond cullAbove instances in all is destroyed.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,8 +8,6 @@ namespace PathologicalGames
 {
     public class PrefabPool
     {
-        public enum PrefabPoolOptions { Default, CullDespawned }
-
         readonly List<Transform> spawned = new List<Transform>();
         readonly List<Transform> despawned = new List<Transform>();
 
@@ -18,9 +15,6 @@ namespace PathologicalGames
         public int preloadAmount = 1;
         public bool cullDespawned;
         public int cullAbove = 50;
-        public bool limitInstances;
-        public int limitAmount = 100;
-        public PrefabPoolOptions spawnMethod = PrefabPoolOptions.Default;
 
         internal SpawnPool spawnPool;
 
@@ -66,11 +60,7 @@ namespace PathologicalGames
                 inst.position = pos;
                 inst.rotation = rot;
             }
-            else
-            {
-                if (limitInstances && TotalCount >= limitAmount) return null;
-                inst = NewInstance(pos, rot);
-            }
+            else inst = NewInstance(pos, rot);
             spawned.Add(inst);
             inst.gameObject.SetActive(true);
             inst.gameObject.BroadcastMessage("OnSpawned", SendMessageOptions.DontRequireReceiver);
@@ -82,8 +72,7 @@ namespace PathologicalGames
             spawned.Remove(inst);
             inst.gameObject.BroadcastMessage("OnDespawned", SendMessageOptions.DontRequireReceiver);
             inst.gameObject.SetActive(false);
-            bool cull = cullDespawned || spawnMethod == PrefabPoolOptions.CullDespawned;
-            if (cull && TotalCount + 1 > cullAbove) Object.Destroy(inst.gameObject);
+            if (cullDespawned && TotalCount + 1 > cullAbove) Object.Destroy(inst.gameObject);
             else despawned.Add(inst);
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for PathologicalGames' PoolManager (pooling): a spawn pool, an engine object holding prefab pools. Spawn
-// reuses a despawned instance of the prefab (else Instantiate clones the prefab, unless its pool is limited), places
+// reuses a despawned instance of the prefab (else Instantiate clones the prefab), places
 // and activates it and sends it OnSpawned; Despawn sends OnDespawned and deactivates it (culling instances beyond
 // cullAbove when the prefab pool culls). Instances are created under the pool's object (group).
 using System.Collections.Generic;

@@ -97,11 +97,9 @@ namespace Rewired
             return elementMaps.FirstOrDefault(m => m.id == elementMapId);
         }
 
-        internal ActionElementMap Add(int actionId, KeyCode key)
+        internal void Add(int actionId, KeyCode key)
         {
-            var aem = new ActionElementMap(actionId, key) { controllerMap = this };
-            elementMaps.Add(aem);
-            return aem;
+            elementMaps.Add(new ActionElementMap(actionId, key) { controllerMap = this });
         }
 
         internal void Remove(ActionElementMap aem)

@@ -1,5 +1,5 @@
 // Stand-in for Rewired (input): the controllers. The keyboard reads the engine stand-in's key state; joysticks are
-// simulated (ReInput.SimulateJoystick connects and disconnects one) and keep their vibration levels.
+// simulated (ReInput.SimulateJoystick connects and disconnects one).
 using System;
 using UnityEngine;
 
@@ -45,36 +45,19 @@ namespace Rewired
 
     public sealed class Joystick : Controller
     {
-        readonly float[] motors = new float[2];
-
         internal Joystick(int id, string name) : base(id, name, ControllerType.Joystick) { }
 
+        // Two motors; a simulated pad does not shake, it keeps each motor's level.
+        readonly float[] motorLevels = new float[2];
         public bool supportsVibration { get { return true; } }
-        public int vibrationMotorCount { get { return motors.Length; } }
-
-        public void SetVibration(int motorIndex, float motorLevel)
-        {
-            if (motorIndex >= 0 && motorIndex < motors.Length) motors[motorIndex] = Mathf.Clamp01(motorLevel);
-        }
-        public float GetVibration(int motorIndex) { return motorIndex >= 0 && motorIndex < motors.Length ? motors[motorIndex] : 0f; }
-        public void StopVibration() { Array.Clear(motors, 0, motors.Length); }
+        public int vibrationMotorCount { get { return motorLevels.Length; } }
+        public void SetVibration(int motorIndex, float motorLevel) { motorLevels[motorIndex] = motorLevel; }
+        public void StopVibration() { motorLevels[0] = motorLevels[1] = 0f; }
 
         // A simulated pad has no buttons or sticks of its own.
         public override bool GetAnyButton() { return false; }
         public float GetAxis(int axisIndex) { return 0f; }
     }
 
-    public sealed class ControllerStatusChangedEventArgs : EventArgs
-    {
-        public string name { get; private set; }
-        public int controllerId { get; private set; }
-        public ControllerType controllerType { get; private set; }
-
-        internal ControllerStatusChangedEventArgs(Controller c)
-        {
-            name = c.name;
-            controllerId = c.id;
-            controllerType = c.type;
-        }
-    }
+    public sealed class ControllerStatusChangedEventArgs : EventArgs { }
 }

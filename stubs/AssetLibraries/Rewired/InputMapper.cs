@@ -1,7 +1,7 @@
 // Stand-in for Rewired (input): InputMapper, the remapping of a binding. Start(context) listens from the next frame;
 // the first key pressed goes to the context's action in its map (replacing actionElementMapToReplace, or added).
 // When another binding of that map already uses the key, ConflictFoundEvent is raised and the mapping waits for
-// responseCallback (Replace removes the other bindings, Add keeps them, Cancel stops); with no handler the option
+// responseCallback (Replace removes the other bindings, Cancel stops); with no handler the option
 // defaultActionWhenConflictFound answers. InputMappedEvent reports the new binding; TimedOutEvent is raised when no
 // key comes within options.timeout seconds (unscaled time).
 using System;
@@ -13,12 +13,11 @@ namespace Rewired
     public struct ElementAssignment
     {
         public KeyCode keyCode;
-        public int actionId;
     }
 
     public sealed class InputMapper
     {
-        public enum ConflictResponse { Cancel = 0, Replace = 1, Add = 2 }
+        public enum ConflictResponse { Cancel = 0, Replace = 1 }
 
         public sealed class Options
         {
@@ -39,19 +38,12 @@ namespace Rewired
         public sealed class ConflictFoundEventData
         {
             public ElementAssignment assignment;
-            public ActionElementMap[] conflicts;
             public Action<ConflictResponse> responseCallback;
         }
 
-        public sealed class InputMappedEventData
-        {
-            public ActionElementMap actionElementMap;
-        }
+        public sealed class InputMappedEventData { }
 
-        public sealed class TimedOutEventData
-        {
-            public Context context;
-        }
+        public sealed class TimedOutEventData { }
 
         Context context;
         int startFrame;
@@ -77,7 +69,7 @@ namespace Rewired
             return true;
         }
 
-        public void Stop()
+        void Stop()
         {
             context = null;
             awaitingResponse = false;
@@ -92,9 +84,8 @@ namespace Rewired
             {
                 if (options.timeout > 0f && Time.unscaledTime - startTime >= options.timeout)
                 {
-                    var timedOut = new TimedOutEventData { context = context };
                     Stop();
-                    if (TimedOutEvent != null) TimedOutEvent(timedOut);
+                    if (TimedOutEvent != null) TimedOutEvent(new TimedOutEventData());
                 }
                 return;
             }
@@ -103,21 +94,17 @@ namespace Rewired
             var conflicts = context.controllerMap.AllMaps.Where(m => m.keyCode == key && m != replaced).ToArray();
             if (conflicts.Length == 0)
             {
-                Assign(key, null);
+                Assign(key, conflicts);
                 return;
             }
-            var data = new ConflictFoundEventData
-            {
-                assignment = new ElementAssignment { keyCode = key, actionId = context.actionId },
-                conflicts = conflicts,
-            };
+            var data = new ConflictFoundEventData { assignment = new ElementAssignment { keyCode = key } };
             var pending = context;
             data.responseCallback = response =>
             {
                 if (context != pending || !awaitingResponse) return;
                 awaitingResponse = false;
                 if (response == ConflictResponse.Cancel) Stop();
-                else Assign(key, response == ConflictResponse.Replace ? conflicts : null);
+                else Assign(key, conflicts);
             };
             awaitingResponse = true;
             if (ConflictFoundEvent != null) ConflictFoundEvent(data);
@@ -127,13 +114,12 @@ namespace Rewired
         void Assign(KeyCode key, ActionElementMap[] toRemove)
         {
             var map = context.controllerMap;
-            if (toRemove != null)
-                foreach (var c in toRemove) map.Remove(c);
+            foreach (var c in toRemove) map.Remove(c);
             var target = context.actionElementMapToReplace;
             if (target != null && target.controllerMap == map) target.keyCode = key;
-            else target = map.Add(context.actionId, key);
+            else map.Add(context.actionId, key);
             Stop();
-            if (InputMappedEvent != null) InputMappedEvent(new InputMappedEventData { actionElementMap = target });
+            if (InputMappedEvent != null) InputMappedEvent(new InputMappedEventData());
         }
     }
 }

@@ -180,15 +180,11 @@ namespace Rewired
     public struct InputActionEventData
     {
         readonly Player player;
-
-        public int playerId { get; private set; }
-        public int actionId { get; private set; }
-        public string actionName { get { return ReInput.mapping.GetActionName(actionId); } }
+        readonly int actionId;
 
         internal InputActionEventData(Player player, int actionId)
         {
             this.player = player;
-            playerId = player.id;
             this.actionId = actionId;
         }
 

@@ -84,7 +84,6 @@ namespace Rewired
             }
 
             updater = new GameObject("Rewired ReInput");
-            updater.hideFlags = HideFlags.HideAndDontSave;
             updater.AddComponent<ReInputUpdater>();
             UnityEngine.Object.DontDestroyOnLoad(updater);
 
@@ -127,12 +126,12 @@ namespace Rewired
                 joystickList.Add(j);
                 var owner = playerList.FirstOrDefault(p => p.controllers.joystickCount == 0) ?? playerList[0];
                 owner.controllers.AddController(ControllerType.Joystick, j.id, true);
-                if (ControllerConnectedEvent != null) ControllerConnectedEvent(new ControllerStatusChangedEventArgs(j));
+                if (ControllerConnectedEvent != null) ControllerConnectedEvent(new ControllerStatusChangedEventArgs());
                 return j;
             }
             if (joystickList.Count == 0) return null;
             var gone = joystickList[joystickList.Count - 1];
-            var args = new ControllerStatusChangedEventArgs(gone);
+            var args = new ControllerStatusChangedEventArgs();
             if (ControllerPreDisconnectEvent != null) ControllerPreDisconnectEvent(args);
             joystickList.Remove(gone);
             gone.isConnected = false;

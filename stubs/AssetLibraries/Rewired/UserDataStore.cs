@@ -12,7 +12,6 @@ namespace Rewired.Interfaces
     public interface IUserDataStore
     {
         void Save();
-        void Load();
     }
 }
 
@@ -20,7 +19,7 @@ namespace Rewired.Data
 {
     public class UserDataStore : IUserDataStore
     {
-        public static string FilePath { get { return Path.Combine(Application.persistentDataPath, "RewiredUserData.txt"); } }
+        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "RewiredUserData.txt"); } }
 
         public void Save()
         {

@@ -12,7 +12,6 @@ namespace Steamworks
     {
         public ulong m_SteamAPICall;
         public SteamAPICall_t(ulong value) { m_SteamAPICall = value; }
-        public override string ToString() { return m_SteamAPICall.ToString(); }
     }
 
     public struct SteamLeaderboard_t
@@ -26,7 +25,6 @@ namespace Steamworks
     {
         public ulong m_SteamLeaderboardEntries;
         public SteamLeaderboardEntries_t(ulong value) { m_SteamLeaderboardEntries = value; }
-        public override string ToString() { return m_SteamLeaderboardEntries.ToString(); }
     }
 
     // A user-generated content handle; an entry without attached content has the invalid handle (all bits set).
@@ -70,16 +68,11 @@ namespace Steamworks
 
     public enum ELeaderboardDataRequest
     {
-        k_ELeaderboardDataRequestGlobal = 0,
-        k_ELeaderboardDataRequestGlobalAroundUser = 1,
-        k_ELeaderboardDataRequestFriends = 2,
-        k_ELeaderboardDataRequestUsers = 3
+        k_ELeaderboardDataRequestGlobal = 0
     }
 
     public enum ELeaderboardUploadScoreMethod
     {
-        k_ELeaderboardUploadScoreMethodNone = 0,
-        k_ELeaderboardUploadScoreMethodKeepBest = 1,
-        k_ELeaderboardUploadScoreMethodForceUpdate = 2
+        k_ELeaderboardUploadScoreMethodKeepBest = 1
     }
 }

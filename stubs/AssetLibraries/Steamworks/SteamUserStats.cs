@@ -1,8 +1,8 @@
 // Stand-in for Steamworks.NET (leaderboards, a game service, not rebuilt): the leaderboards, kept in memory, and the
 // one local user. FindLeaderboard finds a board by name or makes it; an upload with KeepBest keeps the higher score;
-// downloads give the entries by rank (Global: ranks start..end; GlobalAroundUser: offsets from the user's rank;
-// Friends: the local user, who has no friends) or the given users' entries. Every call answers through CallResult
-// on the next SteamAPI.RunCallbacks. The user's id is fixed; the persona name is $STEAM_PERSONA_NAME, else "Player".
+// downloads give the entries by rank (Global: ranks start..end) or the given users' entries. Every call answers
+// through CallResult on the next SteamAPI.RunCallbacks. The user's id is fixed; the persona name is
+// $STEAM_PERSONA_NAME, else "Player".
 // Stand-in only: SteamUserStats.AddEntry puts another user's score on a board.
 using System;
 using System.Collections.Generic;
@@ -31,14 +31,12 @@ namespace Steamworks
         static ulong nextHandle = 1;
         static readonly List<Board> boards = new List<Board>();
         static readonly Dictionary<ulong, LeaderboardEntry_t[]> downloads = new Dictionary<ulong, LeaderboardEntry_t[]>();
-        static readonly Dictionary<ulong, int[][]> downloadDetails = new Dictionary<ulong, int[][]>();
         internal static readonly Dictionary<ulong, string> personaNames = new Dictionary<ulong, string>();
 
         internal static void Clear()
         {
             boards.Clear();
             downloads.Clear();
-            downloadDetails.Clear();
             personaNames.Clear();
         }
 
@@ -89,24 +87,7 @@ namespace Steamworks
         {
             var board = Find(hSteamLeaderboard);
             var ranked = board == null ? new List<Entry>() : board.Ranked();
-            var user = SteamUser.GetSteamID();
-            IEnumerable<int> ranks;
-            switch (eLeaderboardDataRequest)
-            {
-                case ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal:
-                    ranks = Range(Math.Max(1, nRangeStart), nRangeEnd);
-                    break;
-                case ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser:
-                    int own = ranked.FindIndex(e => e.user.m_SteamID == user.m_SteamID) + 1;
-                    ranks = own == 0 ? Enumerable.Empty<int>() : Range(Math.Max(1, own + nRangeStart), own + nRangeEnd);
-                    break;
-                case ELeaderboardDataRequest.k_ELeaderboardDataRequestFriends:
-                    ranks = ranked.Select((e, i) => e.user.m_SteamID == user.m_SteamID ? i + 1 : 0).Where(r => r > 0);
-                    break;
-                default:
-                    ranks = Enumerable.Empty<int>();
-                    break;
-            }
+            var ranks = Range(Math.Max(1, nRangeStart), nRangeEnd);
             return Downloaded(hSteamLeaderboard, ranked, ranks.Where(r => r <= ranked.Count));
         }
 
@@ -136,7 +117,6 @@ namespace Steamworks
                 m_cDetails = p.entry.details.Length,
                 m_hUGC = UGCHandle_t.Invalid,
             }).ToArray();
-            downloadDetails[handle.m_SteamLeaderboardEntries] = picked.Select(p => p.entry.details).ToArray();
             return SteamAPI.Complete(new LeaderboardScoresDownloaded_t
             {
                 m_hSteamLeaderboard = board,
@@ -153,11 +133,6 @@ namespace Steamworks
             if (!downloads.TryGetValue(hSteamLeaderboardEntries.m_SteamLeaderboardEntries, out entries) || index < 0 || index >= entries.Length)
                 return false;
             pLeaderboardEntry = entries[index];
-            if (pDetails != null)
-            {
-                var details = downloadDetails[hSteamLeaderboardEntries.m_SteamLeaderboardEntries][index];
-                Array.Copy(details, pDetails, Math.Min(details.Length, Math.Min(cDetailsMax, pDetails.Length)));
-            }
             return true;
         }
 

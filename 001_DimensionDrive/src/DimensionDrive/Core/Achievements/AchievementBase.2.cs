@@ -1,4 +1,3 @@
-using DimensionDrive.Core.Utils;
 using ObdaRex;
 using System;
 

@@ -412,7 +412,7 @@ namespace DimensionDrive.Core.Configuration
 
         public int GetCurrentAAPosition()
         {
-            return Mathf.Max(0, Array.IndexOf(AA_SAMPLES, data.antiAliasing));
+            return Array.IndexOf(AA_SAMPLES, data.antiAliasing);
         }
 
         public string GetAAForPosition(int _pos)

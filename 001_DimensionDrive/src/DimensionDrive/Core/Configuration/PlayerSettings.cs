@@ -17,7 +17,6 @@ namespace DimensionDrive.Core.Configuration
         private class SlotData
         {
             public bool enabled;
-            public bool completed;
             public GameSettings.DIFFICULTY_MODES difficulty = GameSettings.DIFFICULTY_MODES.NORMAL;
             public int maxLevelEnabled = FIRST_LEVEL;
             public int[] scores = new int[LEVELS];
@@ -149,11 +148,10 @@ namespace DimensionDrive.Core.Configuration
         }
 
         /// <summary>
-        /// The last level is done: the slot is completed and the mirror levels open. Saved at once.
+        /// The last level is done: the mirror levels open. Saved at once.
         /// </summary>
         public void SetSlotCompleted()
         {
-            Current.completed = true;
             global.mirrorEnabled = true;
             SavePlayerSettings();
         }

@@ -99,11 +99,7 @@ namespace DimensionDrive.Core.GameLogic
         /// </summary>
         public void OnResetLogic()
         {
-            foreach (IInitializableObject initializable in initializableObjects.ToArray())
-            {
-                if (initializableObjects.Contains(initializable))
-                    initializable.OnInitializeBase();
-            }
+            ForEachRegistered(initializableObjects, initializable => initializable.OnInitializeBase());
         }
 
         /// <summary>
@@ -125,8 +121,7 @@ namespace DimensionDrive.Core.GameLogic
 
         public void RegisterUpdatableObject(IUpdatableObject _updatable)
         {
-            if (!updatableObjects.Contains(_updatable))
-                updatableObjects.Add(_updatable);
+            AddOnce(updatableObjects, _updatable);
         }
 
         public void UnRegisterUpdatableObject(IUpdatableObject _updatable)
@@ -136,8 +131,7 @@ namespace DimensionDrive.Core.GameLogic
 
         public void RegisterFixedUpdatableObject(IUpdatableObject _updatable)
         {
-            if (!fixedUpdatableObjects.Contains(_updatable))
-                fixedUpdatableObjects.Add(_updatable);
+            AddOnce(fixedUpdatableObjects, _updatable);
         }
 
         public void UnRegisterFixedUpdatableObject(IUpdatableObject _updatable)
@@ -147,8 +141,7 @@ namespace DimensionDrive.Core.GameLogic
 
         public void RegisterInitializableObject(IInitializableObject _initializable)
         {
-            if (!initializableObjects.Contains(_initializable))
-                initializableObjects.Add(_initializable);
+            AddOnce(initializableObjects, _initializable);
         }
 
         public void UnRegisterInitializableObject(IInitializableObject _initializable)
@@ -158,8 +151,7 @@ namespace DimensionDrive.Core.GameLogic
 
         public void RegisterResetableObject(IResetableObject _resetable)
         {
-            if (!resetableObjects.Contains(_resetable))
-                resetableObjects.Add(_resetable);
+            AddOnce(resetableObjects, _resetable);
         }
 
         public void UnRegisterReseateblebject(IResetableObject _resetable)
@@ -173,11 +165,7 @@ namespace DimensionDrive.Core.GameLogic
         {
             if (_evt.type == Globals.PLAYER_DIED)
             {
-                foreach (IResetableObject resetable in resetableObjects.ToArray())
-                {
-                    if (resetableObjects.Contains(resetable))
-                        resetable.OnPlayerDied();
-                }
+                ForEachRegistered(resetableObjects, resetable => resetable.OnPlayerDied());
             }
             else if (_evt.type == Globals.PLAYER_RESTART_LEVEL || _evt.type == Globals.PLAYER_RESTART_LEVEL_DIED)
             {
@@ -206,17 +194,28 @@ namespace DimensionDrive.Core.GameLogic
             return paused;
         }
 
+        private static void OnUpdateObjects(List<IUpdatableObject> _objects)
+        {
+            float dt = Time.deltaTime;
+            ForEachRegistered(_objects, updatable => updatable.OnUpdate(dt));
+        }
+
+        private static void AddOnce<T>(List<T> _objects, T _obj)
+        {
+            if (!_objects.Contains(_obj))
+                _objects.Add(_obj);
+        }
+
         /// <summary>
         /// A copy is walked, so objects may register or unregister during the loop; one that was
         /// unregistered meanwhile is skipped.
         /// </summary>
-        private static void OnUpdateObjects(List<IUpdatableObject> _objects)
+        private static void ForEachRegistered<T>(List<T> _objects, System.Action<T> _action)
         {
-            float dt = Time.deltaTime;
-            foreach (IUpdatableObject updatable in _objects.ToArray())
+            foreach (T obj in _objects.ToArray())
             {
-                if (_objects.Contains(updatable))
-                    updatable.OnUpdate(dt);
+                if (_objects.Contains(obj))
+                    _action(obj);
             }
         }
 

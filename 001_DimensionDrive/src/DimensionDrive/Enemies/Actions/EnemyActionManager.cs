@@ -90,13 +90,7 @@ namespace DimensionDrive.Enemies.Actions
             isRunning = false;
             currentStep = _stepNum;
             jumpsDone.Clear();
-            foreach (List<EnemyAction> stepActions in ActionsList.Values)
-            {
-                foreach (EnemyAction action in stepActions)
-                {
-                    action.ActionReset();
-                }
-            }
+            ResetActions(int.MinValue, int.MaxValue);
         }
 
         /// <summary>
@@ -182,19 +176,24 @@ namespace DimensionDrive.Enemies.Actions
 
             if (nextStep <= currentStep)
             {
-                foreach (KeyValuePair<int, List<EnemyAction>> step in ActionsList)
-                {
-                    if (step.Key < nextStep || step.Key > currentStep)
-                        continue;
-
-                    foreach (EnemyAction action in step.Value)
-                    {
-                        action.ActionReset();
-                    }
-                }
+                ResetActions(nextStep, currentStep);
             }
 
             StartStep(nextStep);
+        }
+
+        private void ResetActions(int _fromStep, int _toStep)
+        {
+            foreach (KeyValuePair<int, List<EnemyAction>> step in ActionsList)
+            {
+                if (step.Key < _fromStep || step.Key > _toStep)
+                    continue;
+
+                foreach (EnemyAction action in step.Value)
+                {
+                    action.ActionReset();
+                }
+            }
         }
     }
 }

@@ -10,17 +10,16 @@ namespace DimensionDrive.Enemies.Actions
     /// </summary>
     public class EnemyMoveTo : EnemyAction
     {
-        private MoveToActionData moveToData;
         private LTDescr tweenDescriptor;
 
         public EnemyMoveTo(MoveToActionData _data)
         {
             data = _data;
-            moveToData = _data;
         }
 
         public override void ActionStart()
         {
+            MoveToActionData moveToData = data as MoveToActionData;
             LeanTweenType ease = moveToData.ease.Equals(string.Empty) ? LeanTweenType.notUsed : (LeanTweenType)Enum.Parse(typeof(LeanTweenType), moveToData.ease);
 
             tweenDescriptor = LeanTween.moveLocal(ActionObject, new Vector3(moveToData.x, moveToData.y, moveToData.z), data.time).setEase(ease).setOnComplete(OnActionFinished);

@@ -10,17 +10,16 @@ namespace DimensionDrive.Enemies.Actions
     /// </summary>
     public class EnemyRotateTo : EnemyAction
     {
-        private RotateToData rotateToData;
         private LTDescr tweenDescriptor;
 
         public EnemyRotateTo(RotateToData _data)
         {
             data = _data;
-            rotateToData = _data;
         }
 
         public override void ActionStart()
         {
+            RotateToData rotateToData = data as RotateToData;
             float heading = rotateToData.aim ? EnemyManager.Instance.AngleToPlayer(ActionObject) : rotateToData.angle;
             float current = ActionObject.transform.rotation.eulerAngles.y;
             LeanTweenType ease = rotateToData.ease.Equals(string.Empty) ? LeanTweenType.notUsed : (LeanTweenType)Enum.Parse(typeof(LeanTweenType), rotateToData.ease);
