@@ -70,6 +70,12 @@ namespace DimensionDrive.Tests
             Run(1f);
 
             Assert.Equal("Manticore", SceneManager.GetActiveScene().name);
+
+            // The splash scene is gone: a later scene's closed blinds do not end the splash again.
+            List<EventType> splashEnds = new List<EventType>();
+            EventManager.Instance.AddEventListener(Globals.FLOW_SPLASH_END, splashEnds.Add);
+            EventManager.Instance.RaiseEvent(new EventType(Globals.BLINDS_CLOSED));
+            Assert.Empty(splashEnds);
         }
 
         [Theory]

@@ -355,6 +355,7 @@ namespace DimensionDrive.Tests
             Run(6f);
             Assert.Equal(new[] { "Loading", "LevelAsyncLoader", "1_0", "Loading", "LevelAsyncLoader", "1_1" }, scenes);
             Assert.Equal(1, GameCore.Instance.CurrentLevel);
+            Assert.Single(Object.FindObjectsOfType<PlayerControl>());  // the tutorial's ship left with its scene
             Assert.Empty(raised);
         }
     }

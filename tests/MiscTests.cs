@@ -61,7 +61,7 @@ namespace DimensionDrive.Tests
         [Fact]
         public void J14_JumpsCompleteAnAchievementThatANewRunReadsBack()
         {
-            GameCore.Instance.CurrentLevel = 2;
+            GameCore.Instance.CurrentLevel = 0;                         // the tutorial has no cutscene flag
             Make<AchievementsManager>("AchievementsManager");           // its scene keeps it from the boot on
             Run(0.1f);
             LevelRig.Manager<EnemyWeaponsManager>();
@@ -175,6 +175,24 @@ namespace DimensionDrive.Tests
             Assert.Equal(new[] { Globals.CLOSE_BLINDS }, flow);
             Raise(Globals.BLINDS_CLOSED);                               // the blinds, once closed
             Assert.Equal(new[] { Globals.CLOSE_BLINDS, Globals.FLOW_TO_CREDITS }, flow);
+        }
+
+        [Fact]
+        public void J20_MissionReportConfirmClosesTheBlindsThenRunsTheOption()
+        {
+            Boot();
+            List<string> flow = Listen(Globals.CLOSE_BLINDS, Globals.FLOW_LOAD_LEVEL);
+            foreach (string name in new[] { "Manticore", "ScoreScreen", "ContinueButton", "RestartButton", "BackToMainButton" })
+                new GameObject(name);
+            NewText("TDD_MISSION_REPORT");
+            new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+            Make<DimensionDrive.Scene.MR_SceneManager>("SceneManager", "timeToEnableMenu", 30f).OnInitialize();
+            Run(0.1f);
+            Raise(Globals.BLINDS_OPENED);                               // focus on restart: player 1 has no lives left
+            Tap(KeyCode.Return);
+            Assert.Equal(new[] { Globals.CLOSE_BLINDS }, flow);
+            Raise(Globals.BLINDS_CLOSED);
+            Assert.Equal(new[] { Globals.CLOSE_BLINDS, Globals.FLOW_LOAD_LEVEL }, flow);
         }
 
         private static GameObject VideoMesh()
@@ -335,11 +353,16 @@ namespace DimensionDrive.Tests
             Boot(build);
             PlayerSettings.Instance.CreateNewSlot(0);
             Make<DimensionDrive.DebugUtils.DebugConsoleManager>("DebugConsole");
-            Component[] tools = { Make<DebugController>("DebugController"), Make<HUDFPS>("HUDFPS") };
-            Engine.Run(1f, 1f / 60f);
+            Component[] tools = { Make<DebugController>("DebugController"), Make<HUDFPS>("HUDFPS"), Make<DebugHUD>("DebugHUD") };
+            System.IO.TextWriter output = System.Console.Out;
+            System.IO.StringWriter log = new System.IO.StringWriter();
+            System.Console.SetOut(log);
+            try { Engine.Run(1f, 1f / 60f); }
+            finally { System.Console.SetOut(output); }
             Assert.Equal(kept, Console.RunCommand("UnlockAll"));
             Assert.Equal(kept, PlayerSettings.Instance.isLevelEnabled(13));
-            Assert.Equal(kept, tools[0] != null && tools[1] != null);
+            Assert.Equal(kept, tools[0] != null && tools[1] != null && tools[2] != null);
+            Assert.Equal(kept, log.ToString().Contains(" ms\nWidth: " + Screen.width + " Height: " + Screen.height));   // the overlay's text reaches the log
             if (!kept)
                 return;
             Assert.Equal(Color.green, GUI.color);                       // 60 frames a second

@@ -50,5 +50,6 @@ public class DebugHUD : TAGameObject
 
     private void UpdateLog()
     {
+        Debug.Log(debugLog);
     }
 }

@@ -54,10 +54,13 @@ namespace ObdaRex
                 return;
 
             // Listeners may add or remove listeners while the event is delivered: walk a copy and
-            // skip the ones removed meanwhile.
+            // skip the ones removed meanwhile. A listener of a destroyed engine object is dropped.
             foreach (OnEvent listener in list.ToArray())
             {
-                if (list.Contains(listener))
+                UnityEngine.Object target = listener.Target as UnityEngine.Object;
+                if (!ReferenceEquals(target, null) && target == null)
+                    list.Remove(listener);
+                else if (list.Contains(listener))
                     listener(_e);
             }
         }

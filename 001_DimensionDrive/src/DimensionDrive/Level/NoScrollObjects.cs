@@ -30,6 +30,7 @@ namespace DimensionDrive.Level
             EventManager.Instance.AddEventListener(Globals.FLOW_LEVEL_ENDED, OnEvent);
             EventManager.Instance.AddEventListener(Globals.FLOW_TO_ENDING, OnEvent);
             EventManager.Instance.AddEventListener(Globals.FLOW_TO_MAIN_MENU, OnEvent);
+            EventManager.Instance.AddEventListener(Globals.FLOW_LOAD_CONTROLLER, OnEvent);   // the tutorial's way out
         }
 
         private void Awake()

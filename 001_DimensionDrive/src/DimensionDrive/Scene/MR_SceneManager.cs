@@ -109,7 +109,7 @@ namespace DimensionDrive.Scene  {
 			if (this.state != MENU_STATES.IDLE) {
 				this.hud.SetActive(false);
 				this.manticore.SetActive(false);
-				EventManager.Instance.RaiseEvent (new EventType(Globals.START_BLINDS_CLOSE, string.Empty));
+				EventManager.Instance.RaiseEvent (new EventType(Globals.CLOSE_BLINDS, string.Empty));
 			}
 		}
 		#endregion

@@ -32,8 +32,9 @@ namespace DimensionDrive.Core.Achievements
         public override void OnAddEvents()
         {
             // Levels are 1-based, so level 1 reads element 0. It listens only while this level's
-            // cutscene is unseen.
-            if(ChallengeState == AchievementsManager.EChallengeState.IN_PROGRESS && _cutsceneSeen[GameCore.Instance.CurrentLevel - 1] == "0" )
+            // cutscene is unseen; a level without a flag (the tutorial, level 0) has none.
+            int level = GameCore.Instance.CurrentLevel;
+            if(ChallengeState == AchievementsManager.EChallengeState.IN_PROGRESS && level >= 1 && level <= _cutsceneSeen.Length && _cutsceneSeen[level - 1] == "0" )
             {
                  EventManager.Instance.AddEventListener(Globals.ACH_CINEMATIC, OnEvent);
             }
