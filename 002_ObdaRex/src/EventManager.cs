@@ -57,8 +57,7 @@ namespace ObdaRex
             // skip the ones removed meanwhile. A listener of a destroyed engine object is dropped.
             foreach (OnEvent listener in list.ToArray())
             {
-                UnityEngine.Object target = listener.Target as UnityEngine.Object;
-                if (!ReferenceEquals(target, null) && target == null)
+                if (Utils.IsDestroyed(listener.Target))
                     list.Remove(listener);
                 else if (list.Contains(listener))
                     listener(_e);

@@ -17,6 +17,16 @@ namespace ObdaRex
             return null;
         }
 
+        /// <summary>
+        /// True for an engine object that has been destroyed: the reference is kept but the
+        /// engine's null test answers true.
+        /// </summary>
+        public static bool IsDestroyed(object _obj)
+        {
+            Object engineObject = _obj as Object;
+            return !ReferenceEquals(engineObject, null) && engineObject == null;
+        }
+
         public static void SetLayerRecursively(GameObject _obj, int _layer)
         {
             _obj.layer = _layer;

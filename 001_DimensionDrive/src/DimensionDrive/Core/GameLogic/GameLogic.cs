@@ -87,10 +87,10 @@ namespace DimensionDrive.Core.GameLogic
         /// </summary>
         public void OnInitializeLogic()
         {
-            updatableObjects.RemoveAll(IsDestroyed);
-            fixedUpdatableObjects.RemoveAll(IsDestroyed);
-            initializableObjects.RemoveAll(IsDestroyed);
-            resetableObjects.RemoveAll(IsDestroyed);
+            updatableObjects.RemoveAll(ObdaRex.Utils.IsDestroyed);
+            fixedUpdatableObjects.RemoveAll(ObdaRex.Utils.IsDestroyed);
+            initializableObjects.RemoveAll(ObdaRex.Utils.IsDestroyed);
+            resetableObjects.RemoveAll(ObdaRex.Utils.IsDestroyed);
         }
 
         /// <summary>
@@ -217,16 +217,6 @@ namespace DimensionDrive.Core.GameLogic
                 if (_objects.Contains(obj))
                     _action(obj);
             }
-        }
-
-        /// <summary>
-        /// True for an engine object that has been destroyed: the reference is kept but the
-        /// engine's null test answers true.
-        /// </summary>
-        private static bool IsDestroyed(object _obj)
-        {
-            Object engineObject = _obj as Object;
-            return !ReferenceEquals(engineObject, null) && engineObject == null;
         }
     }
 }
