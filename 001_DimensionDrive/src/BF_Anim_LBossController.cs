@@ -105,7 +105,7 @@ public class BF_Anim_LBossController : MonoBehaviour
             {
                 ChargedLaser.SetActive(chargedLaserToggle);
             }
-            if (chargedLaserEndToggle != ChargedLaserEnd.activeInHierarchy)
+            if (ChargedLaserEnd != null && chargedLaserEndToggle != ChargedLaserEnd.activeInHierarchy)
             {
                 ChargedLaserEnd.SetActive(chargedLaserEndToggle);
             }
