@@ -17,21 +17,25 @@ public class BF_Anim_RBossController : MonoBehaviour
     public float bossLTWOArmorDistance;
 
     /// <summary>
-    /// These toggle flags are private and start false, so as shown the laser toggles below never
-    /// fire.
+    /// These toggle flags are serialized so animation keys or the inspector can set them.
     /// </summary>
+    [SerializeField]
     private bool toggleAllInnerLasers;
 
+    [SerializeField]
     private bool toggleInnerLaser1;
 
     public GameObject InnerLaser1;
 
+    [SerializeField]
     private bool toggleInnerLaser2;
 
     public GameObject InnerLaser2;
 
+    [SerializeField]
     private bool toggleAllOuterLasers;
 
+    [SerializeField]
     private bool[] toggleOuterLasers = new bool[4];
 
     public GameObject[] OuterLasers = new GameObject[4];
