@@ -182,9 +182,8 @@ public class BossController : MonoBehaviour
 
 	private void MoveOutLasers()
 	{
-		// Mathf.Sin takes radians, so angle = 45 is read as 45 radians, where the sine is about
-		// 0.85.
-		outerLaserOffset = Mathf.Sin(angle) * outerArmorDistance;
+		// Mathf.Sin takes radians, so angle is converted from degrees first.
+		outerLaserOffset = Mathf.Sin(angle * Mathf.Deg2Rad) * outerArmorDistance;
 		if (outerLasers[0] != null)
 		{
 			outerLasers[0].transform.position = transform.position + new Vector3(0, 0, 1) * outerLaserOffset;
