@@ -354,6 +354,8 @@ namespace DimensionDrive.Tests
             PlayerSettings.Instance.CreateNewSlot(0);
             Make<DimensionDrive.DebugUtils.DebugConsoleManager>("DebugConsole");
             Component[] tools = { Make<DebugController>("DebugController"), Make<HUDFPS>("HUDFPS"), Make<DebugHUD>("DebugHUD") };
+            GameCore.Instance.Initialize();
+            Make<DebugObjectControl>("DebugObject", "goodMode", true);   // god mode set in its inspector
             System.IO.TextWriter output = System.Console.Out;
             System.IO.StringWriter log = new System.IO.StringWriter();
             System.Console.SetOut(log);
@@ -362,6 +364,7 @@ namespace DimensionDrive.Tests
             Assert.Equal(kept, Console.RunCommand("UnlockAll"));
             Assert.Equal(kept, PlayerSettings.Instance.isLevelEnabled(13));
             Assert.Equal(kept, tools[0] != null && tools[1] != null && tools[2] != null);
+            Assert.Equal(kept, GameCore.Instance.player1.IsGoodModeEnabled);
             Assert.Equal(kept, log.ToString().Contains(" ms\nWidth: " + Screen.width + " Height: " + Screen.height));   // the overlay's text reaches the log
             if (!kept)
                 return;

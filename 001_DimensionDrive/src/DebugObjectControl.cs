@@ -28,7 +28,13 @@ public class DebugObjectControl:TAGameObject
     {
         // Kept only in show or debug builds, or in the editor.
         if ( !GameSettings.Instance.IsShowBuild() && !GameSettings.Instance.IsDebugBuild() && !Application.isEditor)
+        {
+            // Destroy takes effect at the end of the frame; disabling keeps Update from running
+            // before then.
             Destroy(gameObject);
+            enabled = false;
+            return;
+        }
 
         oldShield = shieldLevel;
         
