@@ -30,6 +30,18 @@ namespace DarkTonic.MasterAudio
             foreach (var pc in PlaylistController.Instances) pc.StopPlaylist();
         }
 
+        // A playlist's songs, as names; null when no playlist has that name.
+        public static Playlist GrabPlaylist(string playlistName)
+        {
+            List<string> songs;
+            return Playlists.TryGetValue(playlistName, out songs) ? new Playlist { MusicSettings = songs } : null;
+        }
+
+        public class Playlist
+        {
+            public List<string> MusicSettings;
+        }
+
         public static void AddSongToPlaylist(string playlistName, AudioClip song)
         {
             if (song == null) return;

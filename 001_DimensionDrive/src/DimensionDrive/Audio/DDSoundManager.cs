@@ -245,7 +245,10 @@ namespace DimensionDrive.Audio
         {
             MasterAudio.StopAllPlaylists();
 
-            // The clip is added to "VideoPL" on every call.
+            // "VideoPL" is emptied and the clip is added to it on every call.
+            var videoPlaylist = MasterAudio.GrabPlaylist("VideoPL");
+            if (videoPlaylist != null)
+                videoPlaylist.MusicSettings.Clear();
             MasterAudio.AddSongToPlaylist("VideoPL", clip);
             _videoPLC.FadeToVolume(1f, cutScenesFadeInTime);
             MasterAudio.StartPlaylist("PlaylistControllerVideo", "VideoPL");
