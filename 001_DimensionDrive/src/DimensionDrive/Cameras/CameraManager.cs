@@ -180,14 +180,14 @@ namespace DimensionDrive.Cameras
 			}
         }
         /// <summary>
-        /// World point under the centre of one screen half, flattened to y = 0. For example, on
-        /// 1920x1080 the left side uses screen point (480, 540) and the right side (960 + 480, 540)
+        /// World point under the centre of one side's screen half, flattened to y = 0. For example, on
+        /// 1920x1080 outside mirror levels the left side uses screen point (480, 540) and the right side (960 + 480, 540)
         /// = (1440, 540).
         /// </summary>
         public Vector3 GetCameraCenterPos(bool isLeft)
         {
             var cam = isLeft? leftGameCamera: rightGameCamera;
-            float extraWidthForRightSide = isLeft? 0.0f: Screen.width/2;
+            float extraWidthForRightSide = (isLeft != GameCore.Instance.IsMirrorLevel)? 0.0f: Screen.width/2;
             var target = cam.ScreenToWorldPoint(new Vector3(extraWidthForRightSide+Screen.width / 4, Screen.height / 2, cam.nearClipPlane));
             target.y = 0f;
             return target;
