@@ -52,11 +52,11 @@ namespace DimensionDrive.Core.Achievements
             _levelsNoEnergy[GameCore.Instance.CurrentLevel - 1] = "1";
             int noEnergyCount = 0;
 
-            // Counts the entries still "0". With 12 flags and _numOfLevels 6, it completes while
-            // six or more remain "0".
+            // Counts the entries set to "1". With 12 flags and _numOfLevels 6, it completes once
+            // six or more are "1".
             for(int i = 0; i < _levelsNoEnergy.Length; i++)
             {
-                if(_levelsNoEnergy[i] == "0")
+                if(_levelsNoEnergy[i] == "1")
                 {
                     noEnergyCount++;
                 }
