@@ -67,8 +67,10 @@ namespace DimensionDrive.Tests
             LevelRig.Manager<EnemyWeaponsManager>();
             Make<LevelAsyncLoader>("LevelAsyncLoader");                 // the level registers the trackers
             Run(0.1f);
-            for (int i = 0; i < 31; i++)                                // 30 needed, checked before counting
+            for (int i = 0; i < 29; i++)                                // 30 needed
                 Raise(Globals.PLAYER_JUMP);
+            Assert.Equal(States.IN_PROGRESS, State(Types.GHOST));
+            Raise(Globals.PLAYER_JUMP);
             Assert.Equal(States.COMPLETED_AND_HOLD, State(Types.GHOST));
             Engine.Reset();
             Make<AchievementsManager>("AchievementsManager");

@@ -48,9 +48,9 @@ namespace DimensionDrive.Core.Achievements
         /// <param name="evt"></param>
         void OnEvent(ObdaRex.EventType evt)
         {
-            // The check runs before the increment. With 0 done and 30 needed, the 31st jump
+            // The check counts the current jump. With 0 done and 30 needed, the 30th jump
             // completes it.
-            if (_jumpsDone >= _jumpsNeeded)
+            if (_jumpsDone + 1 >= _jumpsNeeded)
             {
                  OnChangeState(AchievementsManager.EChallengeState.COMPLETED_AND_HOLD);
                  EventManager.Instance.RemoveEventListener(Globals.PLAYER_JUMP, OnEvent);
