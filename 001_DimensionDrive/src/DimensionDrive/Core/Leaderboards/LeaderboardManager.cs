@@ -94,8 +94,7 @@ namespace DimensionDrive.Core.Leaderboards
         }
 
         /// <summary>
-        /// Runs after the find even when it failed, in which case the handle is from an earlier
-        /// find or still default.
+        /// Runs after the find even when it failed, in which case the handle is default.
         /// </summary>
         void OnLBFoundUpdate()
         {
@@ -133,13 +132,16 @@ namespace DimensionDrive.Core.Leaderboards
         }
 
         /// <summary>
-        /// The stored handle is replaced only on success, but the caller's callback fires either
-        /// way.
+        /// The stored handle is replaced on success and cleared on failure; the caller's callback
+        /// fires either way.
         /// </summary>
         void OnLBFound(Steamworks.LeaderboardFindResult_t pCallback, bool bIOFailure)
         {
             if (pCallback.m_bLeaderboardFound != 1 || bIOFailure)
+            {
                 Debug.Log("There was an error retrieving the LB");
+                lfFindCallback = new Steamworks.LeaderboardFindResult_t();
+            }
             else
                 lfFindCallback = pCallback;
 
