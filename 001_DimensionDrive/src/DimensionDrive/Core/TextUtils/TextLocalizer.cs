@@ -61,7 +61,15 @@ namespace DimensionDrive.Core.TextUtils {
 				TextField.text = string.Empty;
 				return;
 			}
-			TextField.text = LocalizationManager.Instance.GetTextForKey(TextId.Trim());
+			string text = LocalizationManager.Instance.GetTextForKey(TextId.Trim());
+			if (Replacements != null && text != null)
+			{
+				foreach (DictionaryEntry entry in Replacements)
+				{
+					text = text.Replace(entry.Key.ToString(), entry.Value == null ? string.Empty : entry.Value.ToString());
+				}
+			}
+			TextField.text = text;
 		}
 
 		/// <summary>
