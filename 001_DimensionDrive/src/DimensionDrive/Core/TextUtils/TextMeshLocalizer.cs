@@ -76,7 +76,15 @@ namespace DimensionDrive.Core.TextUtils
                 return;
             }
 
-            TextField.text = LocalizationManager.Instance.GetTextForKey(TextId.Trim());
+            string text = LocalizationManager.Instance.GetTextForKey(TextId.Trim());
+            if (text != null && Replacements != null)
+            {
+                foreach (DictionaryEntry entry in Replacements)
+                {
+                    text = text.Replace(entry.Key.ToString(), System.Convert.ToString(entry.Value));
+                }
+            }
+            TextField.text = text;
         }
 
         /// <summary>
