@@ -33,7 +33,8 @@ namespace DimensionDrive.Effects {
         void OnBecameVisible() {
                 // LeanTween treats -1 as loop forever and 0 as no repeat, so each flag switches
                 // between endless looping and a single run.
-                LeanTween.rotateY(gameObject, angle, duration).setRepeat(isRepeating ? -1 : 0).setLoopPingPong(isPingPong ? -1 : 0);
+                var tween = LeanTween.rotateY(gameObject, angle, duration).setRepeat(isRepeating ? -1 : 0);
+                if (isPingPong) tween.setLoopPingPong(-1);
             
         }
 
