@@ -11,6 +11,7 @@ namespace DimensionDrive.Enemies.Actions
 	    FollowPlayerData fpData;
 	    Vector3 playerInitPos;
 	    private float distance;
+	    private float currentSpeed;
 
 
 	    public EnemyFollowPlayerAction(FollowPlayerData _data) 
@@ -22,11 +23,11 @@ namespace DimensionDrive.Enemies.Actions
 		public void OnUpdate(float dt)
 		{
 			// Moves along the enemy's own forward axis. It uses Time.deltaTime rather than dt.
-			Vector3 movement = Vector3.forward * Time.deltaTime * fpData.speed;
+			Vector3 movement = Vector3.forward * Time.deltaTime * currentSpeed;
 			ActionObject.transform.Translate(movement, Space.Self);
 			// Speed can pass maxSpeed by one increment. For example, speed 9 with maxSpeed 10 and
 			// an increment of 2 reaches 11.
-			if (fpData.speed < fpData.maxSpeed) fpData.speed += Time.deltaTime * fpData.acceleration;
+			if (currentSpeed < fpData.maxSpeed) currentSpeed += Time.deltaTime * fpData.acceleration;
 	        distance = Vector3.Distance(ActionObject.transform.position, playerInitPos);
 	        // Finishes within 20 units of the point locked at start, not the player's current
 	        // position.
@@ -36,6 +37,7 @@ namespace DimensionDrive.Enemies.Actions
 		public override void ActionStart()
 		{
 	        timer = new Timer(data.time, false, OnActionFinished);
+	        currentSpeed = fpData.speed;
 	        // The target is fixed here and the enemy turns toward it once. There is no steering
 	        // afterward.
 	        playerInitPos = EnemyManager.Instance.GetClosestPlayerAim(ActionObject);
