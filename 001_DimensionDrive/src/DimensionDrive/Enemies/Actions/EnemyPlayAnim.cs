@@ -17,7 +17,7 @@ namespace DimensionDrive.Enemies.Actions
 
 		public EnemyPlayAnim(System.Action _onFinish, string _animName, float _time)
 		{
-			
+			OnFinish = _onFinish;
 			animName = _animName;
 			animator = null;
 			animTime = _time;
@@ -94,7 +94,7 @@ namespace DimensionDrive.Enemies.Actions
 		{
 			// Ends when the animator has left this state or has played it once through
 			// (normalizedTime above 1).
-			if (!animator.GetCurrentAnimatorStateInfo (0).IsName (animName) || animator.GetCurrentAnimatorStateInfo (0).normalizedTime>1)
+			if (animator == null || !animator.GetCurrentAnimatorStateInfo (0).IsName (animName) || animator.GetCurrentAnimatorStateInfo (0).normalizedTime>1)
 			{
 				OnEndAnimation();
 			}
