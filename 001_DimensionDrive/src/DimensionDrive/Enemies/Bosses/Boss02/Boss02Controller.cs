@@ -95,6 +95,7 @@ namespace DimensionDrive.Enemies.Bosses.Boss02
 
         private GameObject appearInGO;
         private GameObject teleportGO;
+        private Coroutine specialAttackTimer;
         private void Awake()
         {
             activeParts = BOSS_PARTS;
@@ -224,15 +225,13 @@ namespace DimensionDrive.Enemies.Bosses.Boss02
             }
             else if (state == BOSS02_STATES.ACTIVE)
             {
-                // The reset threshold uses atacks66.Length whatever the phase. If the current
-                // phase list is shorter than that and every index has been played, the while loop
-                // below never ends; if it is longer, indices past that count can repeat before a
-                // reset.
-                if (PlayedAttacks.Count >= atacks66.Length)
+                // The reset threshold is the length of the current phase list, so the while loop
+                // below always has an unplayed index to find.
+                TextAsset[] atacks_data = (_boss02Data.currentShield > _boss02Data.firstTransform) ? atacks100 : (_boss02Data.currentShield > _boss02Data.secondTransform) ? atacks66 : atacks33;
+                if (PlayedAttacks.Count >= atacks_data.Length)
                 {
                     PlayedAttacks.Clear();
                 }
-                TextAsset[] atacks_data = (_boss02Data.currentShield > _boss02Data.firstTransform) ? atacks100 : (_boss02Data.currentShield > _boss02Data.secondTransform) ? atacks66 : atacks33;
                 int attackNum = UnityEngine.Random.Range(0, atacks_data.Length);
                 // Rerolls until an unplayed index appears; it stops only while atacks_data holds
                 // an index not in PlayedAttacks.
@@ -291,13 +290,14 @@ namespace DimensionDrive.Enemies.Bosses.Boss02
                 }
                 // Asteroids run for 20 seconds. SLEEPING stops OnUpdate doing anything until
                 // OnSpecialAttackEnded moves to CHANGE_PHASE.
-                StartCoroutine(new Timer(20, false, OnSpecialAttackEnded).Start());
+                specialAttackTimer = StartCoroutine(new Timer(20, false, OnSpecialAttackEnded).Start());
                 state = BOSS02_STATES.SLEEPING;
             }
 
         }
         private void OnSpecialAttackEnded()
         {
+            specialAttackTimer = null;
             for (int i = 0; i < _asteroidsControllers.Length; i++)
             {
                 _asteroidsControllers[i].OnDisableAttack();
@@ -543,6 +543,15 @@ namespace DimensionDrive.Enemies.Bosses.Boss02
         /// </summary>
         public void OnInitializeBase()
         {
+            if (specialAttackTimer != null)
+            {
+                StopCoroutine(specialAttackTimer);
+                specialAttackTimer = null;
+                for (int i = 0; i < _asteroidsControllers.Length; i++)
+                {
+                    _asteroidsControllers[i].OnDisableAttack();
+                }
+            }
             actionManager.OnCancelAllActions(0);
             actionManager.OnManagerReset();
 
