@@ -165,6 +165,13 @@ namespace DimensionDrive.Enemies.Bosses.Boss02.Turrets
             // a close animation.
             if (!enemyState.Equals(EnemyBasicStates.ACTIVE))
             {
+                if (enemyState.Equals(EnemyBasicStates.SLEEPING))
+                {
+                    GameLogic.Instance.UnRegisterFixedUpdatableObject(this);
+                    _artGO.SetActive(false);
+                    _collidersGO.SetActive(false);
+                    transform.rotation = _initialRotation;
+                }
                 if (_endAction != null)
                 {
                     _endAction();
