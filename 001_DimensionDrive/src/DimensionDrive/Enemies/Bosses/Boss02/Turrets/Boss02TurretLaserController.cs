@@ -170,6 +170,13 @@ namespace DimensionDrive.Enemies.Bosses.Boss02.Turrets
             // a close animation.
             if (!enemyState.Equals(EnemyBasicStates.ACTIVE))
             {
+                if (enemyState.Equals(EnemyBasicStates.SLEEPING))
+                {
+                    // A turret that is still opening leaves the update loop so it never becomes active.
+                    GameLogic.Instance.UnRegisterFixedUpdatableObject(this);
+                    _artGO.SetActive(false);
+                    _collidersGO.SetActive(false);
+                }
                 if (_endAction != null)
                 {
                     _endAction();
