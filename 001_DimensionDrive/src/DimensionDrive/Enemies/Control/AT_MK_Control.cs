@@ -22,7 +22,7 @@ namespace DimensionDrive.Enemies.Control
         public EnemyCollisionControl EnemyColControl { get => enemyColControl; set => enemyColControl = value; }
 
         /// <summary>
-        /// Stores the starting world poses once, so each spawn and despawn can restore the animated
+        /// Stores the starting local poses once, so each spawn and despawn can restore the animated
         /// parts.
         /// </summary>
         private void Awake()
@@ -33,8 +33,8 @@ namespace DimensionDrive.Enemies.Control
             _originalRotations = new Quaternion[_reseteableObjects.Length];
             for (int i = 0; i < _reseteableObjects.Length; i++)
             {
-                _originalPositions[i] = _reseteableObjects[i].transform.position;
-                _originalRotations[i] = _reseteableObjects[i].transform.rotation;
+                _originalPositions[i] = _reseteableObjects[i].transform.localPosition;
+                _originalRotations[i] = _reseteableObjects[i].transform.localRotation;
             }
         }
 
@@ -58,8 +58,8 @@ namespace DimensionDrive.Enemies.Control
             base.OnSpawned();
             for (int i = 0; i < _reseteableObjects.Length; i++)
             {
-                _reseteableObjects[i].transform.position = _originalPositions[i];
-                _reseteableObjects[i].transform.rotation = _originalRotations[i];
+                _reseteableObjects[i].transform.localPosition = _originalPositions[i];
+                _reseteableObjects[i].transform.localRotation = _originalRotations[i];
             }
         }
 
@@ -76,17 +76,17 @@ namespace DimensionDrive.Enemies.Control
             LeanTween.cancel(gameObject);
             StopAllCoroutines();
 
-            // The root is moved to the origin before its parts are restored. The parts use world
+            // The root is moved to the origin before its parts are restored. The parts use local
             // poses, so this order makes no difference to them.
             transform.rotation = Quaternion.identity;
             transform.position = Vector3.zero;
 
-            // The poses were recorded in world space, so the parts go back to where they were at
-            // Awake whatever the root's pose is.
+            // The poses were recorded in local space, so the parts go back to where they were
+            // relative to the root at Awake whatever the root's pose is.
             for (int i = 0; i < _reseteableObjects.Length; i++)
             {
-                _reseteableObjects[i].transform.position = _originalPositions[i];
-                _reseteableObjects[i].transform.rotation = _originalRotations[i];
+                _reseteableObjects[i].transform.localPosition = _originalPositions[i];
+                _reseteableObjects[i].transform.localRotation = _originalRotations[i];
             }
         }
 
