@@ -28,6 +28,7 @@ namespace DimensionDrive.Enemies.EnemiesData
             rotating_time = ((EnemyDataAF)EnemyConfiguration.Instance.EnemiesData[_conf]).data[index].rotating_time;
             fire_rotation = ((EnemyDataAF)EnemyConfiguration.Instance.EnemiesData[_conf]).data[index].fire_rotation;
             wait_before_fire = ((EnemyDataAF)EnemyConfiguration.Instance.EnemiesData[_conf]).data[index].wait_before_fire;
+            wait_after_fire = ((EnemyDataAF)EnemyConfiguration.Instance.EnemiesData[_conf]).data[index].wait_after_fire;
             firing_angle = ((EnemyDataAF)EnemyConfiguration.Instance.EnemiesData[_conf]).data[index].firing_angle;
         }
     }

@@ -32,6 +32,7 @@ namespace DimensionDrive.Enemies.EnemiesData
             rotating_time = ((ABSerializableData)EnemyConfiguration.Instance.EnemiesData[_conf]).data[index].rotating_time;
             fire_rotation = ((ABSerializableData)EnemyConfiguration.Instance.EnemiesData[_conf]).data[index].fire_rotation;
             wait_before_fire = ((ABSerializableData)EnemyConfiguration.Instance.EnemiesData[_conf]).data[index].wait_before_fire;
+            wait_after_fire = ((ABSerializableData)EnemyConfiguration.Instance.EnemiesData[_conf]).data[index].wait_after_fire;
         }
     }
 }
