@@ -135,9 +135,8 @@ namespace DimensionDrive.Enemies.GenericObjects
             var playerData = playerNum == 1 ? GameCore.Instance.player1 :
                  GameCore.Instance.player2;
 
-            // Any state except SLEEPING reacts, so a collision while waiting can set the shield to
-            // -1 again and re-register the enemy.
-            if (enemyState == EnemyBasicStates.SLEEPING)
+            // Only ACTIVE enemies react; collisions while waiting or sleeping are ignored.
+            if (enemyState != EnemyBasicStates.ACTIVE)
                 return;
 
             // A collision with an invincible player counts as a bullet kill, so it still awards
@@ -153,7 +152,7 @@ namespace DimensionDrive.Enemies.GenericObjects
 
         public void OnEnvCollision()
         {
-            if (enemyState == EnemyBasicStates.SLEEPING)
+            if (enemyState != EnemyBasicStates.ACTIVE)
                 return;
 
             destroyedBy = DESTROYED_BY.ENVIRONMENT;
