@@ -140,7 +140,7 @@ namespace DimensionDrive.Enemies.Spawners
                 FireSimple fireData = new FireSimple()
                 {
                     fireRatio = enemyData.firingRate,
-                    time = enemyData.firing_time,
+                    time = firingTime,
                 };
                 enemyStepActions.Add(new EnemyFireAction(fireData)
                 {
@@ -151,9 +151,9 @@ namespace DimensionDrive.Enemies.Spawners
                     IsAiming = isAiming,
                     FiringAngle = enemyData.firing_angle
                 });
-                // The Shoot animation runs for the same firing_time as the fire action, so the two
+                // The Shoot animation runs for the same firingTime as the fire action, so the two
                 // end together.
-                enemyStepActions.Add(new EnemyPlayAnim(null, "Shoot", enemyData.firing_time));
+                enemyStepActions.Add(new EnemyPlayAnim(null, "Shoot", firingTime));
                 actions.Add(3, enemyStepActions);
 
                 //CHANGE STEP TO DELAY AFTER FIRING
@@ -200,7 +200,7 @@ namespace DimensionDrive.Enemies.Spawners
                 startDelay = spawnRate * _enemyNum,
                 EaseType = _ease,
                 IsActive = false,
-                UsingDisplacement = true
+                UsingDisplacement = _usingDisplacement
             };
 
             return curveAction;
