@@ -267,9 +267,9 @@ namespace DimensionDrive.HUD
 
         private void OnRemoveControls()
         {
-            DDInputManager.Instance.RemoveControl(INPUT_ACTIONS.FIRE, OnActionPressed, IOController.Instance.Player1ControlID, INPUT_TYPES.ON_KEY_DOWN);
+            DDInputManager.Instance.RemoveControl(INPUT_ACTIONS.ENTER, OnActionPressed, IOController.Instance.Player1ControlID, INPUT_TYPES.ON_KEY_DOWN);
             DDInputManager.Instance.RemoveControl(INPUT_ACTIONS.JUMP, OnActionPressed, IOController.Instance.Player1ControlID, INPUT_TYPES.ON_KEY_DOWN);
-            DDInputManager.Instance.RemoveControl(INPUT_ACTIONS.FIRE, OnActionPressed, IOController.Instance.Player2ControlID, INPUT_TYPES.ON_KEY_DOWN);
+            DDInputManager.Instance.RemoveControl(INPUT_ACTIONS.ENTER, OnActionPressed, IOController.Instance.Player2ControlID, INPUT_TYPES.ON_KEY_DOWN);
             DDInputManager.Instance.RemoveControl(INPUT_ACTIONS.JUMP, OnActionPressed, IOController.Instance.Player2ControlID, INPUT_TYPES.ON_KEY_DOWN);
         }
     }
