@@ -318,7 +318,6 @@ namespace DimensionDrive.Input.IOControllers
             playerIO[_playerNum - 1].AddInputEventDelegate(dDInputManager.GetInputAction(INPUT_ACTIONS.DELETE, _playerNum).inputEvent, UpdateLoopType.Update, "Delete");
 
             // Anag
-            playerIO[_playerNum - 1].AddInputEventDelegate(dDInputManager.GetInputAction(INPUT_ACTIONS.DELETE, _playerNum).inputEvent, UpdateLoopType.Update, "Delete");
             playerIO[_playerNum - 1].AddInputEventDelegate(dDInputManager.GetInputAction(INPUT_ACTIONS.LEFT_A_P, _playerNum).inputEvent, UpdateLoopType.Update, "LeftAnag");
             playerIO[_playerNum - 1].AddInputEventDelegate(dDInputManager.GetInputAction(INPUT_ACTIONS.RIGHT_A_P, _playerNum).inputEvent, UpdateLoopType.Update, "RightAnag");
             playerIO[_playerNum - 1].AddInputEventDelegate(dDInputManager.GetInputAction(INPUT_ACTIONS.LEFT_A_R, _playerNum).inputEvent, UpdateLoopType.Update, "LeftAnag");
