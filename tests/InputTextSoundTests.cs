@@ -153,17 +153,19 @@ namespace DimensionDrive.Tests
         }
 
         [Theory]
-        [InlineData(INPUT_TYPES.ON_KEY_DOWN, 1)]
-        [InlineData(INPUT_TYPES.ON_KEY_UP, 1)]
-        [InlineData(INPUT_TYPES.ON_KEY_PRESSED, 3)]   // each frame held
-        public void ActionTypeSetsHowOftenAHeldKeyRunsItsCommand(INPUT_TYPES type, int calls)
+        [InlineData(INPUT_TYPES.ON_KEY_DOWN, 1, 1)]
+        [InlineData(INPUT_TYPES.ON_KEY_UP, 0, 1)]
+        [InlineData(INPUT_TYPES.ON_KEY_PRESSED, 1, 3)]   // each frame held, from the press on
+        public void ActionTypeSetsHowOftenAHeldKeyRunsItsCommand(INPUT_TYPES type, int onPressFrame, int calls)
         {
             Make<IOController>("InputManager");
             DDInputManager.Instance.CleanUpInput();
             List<string> got = Listen(INPUT_ACTIONS.JUMP, type);
 
             Keys.SetKey(KeyCode.X, true);
-            Run(0.1f);
+            Engine.Step(1f / 30f);
+            Assert.Equal(onPressFrame, got.Count);
+            Run(2f / 30f);
             Keys.SetKey(KeyCode.X, false);
             Run(0.1f);
 

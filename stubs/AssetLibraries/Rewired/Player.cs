@@ -48,9 +48,7 @@ namespace Rewired
             return action != null && State(current, action.id) ? 1f : 0f;
         }
 
-        public bool GetButtonPrev(int actionId) { return State(previous, actionId); }
-
-        internal bool GetButton(int actionId) { return State(current, actionId); }
+        public bool GetButton(int actionId) { return State(current, actionId); }
         internal bool GetButtonDown(int actionId) { return State(current, actionId) && !State(previous, actionId); }
         internal bool GetButtonUp(int actionId) { return !State(current, actionId) && State(previous, actionId); }
 
@@ -191,6 +189,6 @@ namespace Rewired
         public float GetAxis() { return player.GetButton(actionId) ? 1f : 0f; }
         public bool GetButtonDown() { return player.GetButtonDown(actionId); }
         public bool GetButtonUp() { return player.GetButtonUp(actionId); }
-        public bool GetButtonPrev() { return player.GetButtonPrev(actionId); }
+        public bool GetButton() { return player.GetButton(actionId); }
     }
 }

@@ -68,9 +68,9 @@ public class InputAction : CommandBase
 	/// </summary>
 	/// <param name="_iae">Iae.</param>
 	void OnCheckKeyPressed(InputActionEventData _iae) {
-		// Tests the previous frame's button state, so a press reaches the command one frame late
-		// and one more frame after release.
-		if(_iae.GetButtonPrev() && DDInputManager.Instance.isInputEnabled) {
+		// Tests the current frame's button state, so the command runs on every frame the button
+		// is held.
+		if(_iae.GetButton() && DDInputManager.Instance.isInputEnabled) {
 			// The axis value is passed for every type, but only ON_KEY_PRESSED_AXIS commands read
 			// it.
 			Execute(_iae.GetAxis());

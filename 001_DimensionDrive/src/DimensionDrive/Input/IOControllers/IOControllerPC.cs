@@ -334,13 +334,13 @@ namespace DimensionDrive.Input.IOControllers
         public bool IsLeftPressed(int playerNum)
         {
             // Left reads a positive "Horizontal" value and right reads a negative one. Button ids
-            // 4 and 5 use the previous frame's state.
-            return playerIO[playerNum - 1].GetAxis("Horizontal") > 0.0f || playerIO[playerNum - 1].GetButtonPrev(4) ? true : false;
+            // 4 and 5 use the current frame's state.
+            return playerIO[playerNum - 1].GetAxis("Horizontal") > 0.0f || playerIO[playerNum - 1].GetButton(4) ? true : false;
         }
 
         public bool IsRightPressed(int playerNum)
         {
-            return playerIO[playerNum - 1].GetAxis("Horizontal") < 0.0f || playerIO[playerNum - 1].GetButtonPrev(5) ? true : false;
+            return playerIO[playerNum - 1].GetAxis("Horizontal") < 0.0f || playerIO[playerNum - 1].GetButton(5) ? true : false;
         }
 
         #endregion
