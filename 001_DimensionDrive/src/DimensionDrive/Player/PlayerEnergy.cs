@@ -184,7 +184,7 @@ namespace DimensionDrive.Player
             {
                 leftEnergy += amount * Time.deltaTime;
             }
-            CheckEnergyLevels(isMirrorPlayer);
+            CheckEnergyLevels(isLeftActive);
 
             EventManager.Instance.RaiseEvent(new EventType(Globals.UPDATE_ENERGY, string.Empty));
         }
@@ -206,7 +206,7 @@ namespace DimensionDrive.Player
                 rightEnergy -= PlayerWeaponManager.Instance.WeaponConsumption;
             }
 
-            CheckEnergyLevels(isMirrorPlayer);
+            CheckEnergyLevels(isLeftActive);
             EventManager.Instance.RaiseEvent(new EventType(Globals.UPDATE_ENERGY, string.Empty));
         }
 
@@ -263,8 +263,7 @@ namespace DimensionDrive.Player
         /// </summary>
         public void CheckEnergyLevels(bool isLeftActive)
         {
-            // The flag is inverted again here, so callers passing an already mirrored flag have it
-            // flipped a second time.
+            // Callers pass the unmirrored flag; it is inverted here on mirror levels, as in firing.
             bool isMirrorPlayer = GameCore.Instance.IsMirrorLevel ? !isLeftActive : isLeftActive;
             if (isMirrorPlayer)
             {
