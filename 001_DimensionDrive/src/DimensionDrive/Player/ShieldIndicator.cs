@@ -27,6 +27,12 @@ namespace DimensionDrive.Player
 			OnInitilize();
 		}
 
+		void OnDestroy()
+		{
+			EventManager.Instance.RemoveEventListener(Globals.SHIELD_IMPACT, OnEvent);
+			EventManager.Instance.RemoveEventListener(Globals.SHIELD_UPDATE, OnEvent);
+		}
+
 		public void OnEvent(EventType evtData)
 		{
 			if (evtData.type == Globals.SHIELD_IMPACT)
