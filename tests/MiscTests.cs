@@ -303,6 +303,7 @@ namespace DimensionDrive.Tests
             if (skip)
                 Tap(KeyCode.Return);
             Run(seconds);
+            Tap(KeyCode.Return);                                        // a later press is no second exit
             Assert.Equal(new[] { Globals.CLOSE_BLINDS }, flow);
             Raise(Globals.BLINDS_CLOSED);
             Assert.Equal(new[] { Globals.CLOSE_BLINDS, Globals.FLOW_TO_MAIN_MENU }, flow);

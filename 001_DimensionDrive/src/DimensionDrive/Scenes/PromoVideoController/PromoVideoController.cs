@@ -75,12 +75,12 @@ namespace DimensionDrive.Scenes.PromoVideoController{
 			EventManager.Instance.RaiseEvent(new EventType(Globals.ON_LEVEL_HAS_LOADED, string.Empty));
 
 			isVideoStarted = false;
-			// The leading slash is kept as written. ManticoreVideoStandalone passes FileName to
-			// VideoPlayer.url unchanged.
+			// ManticoreVideoStandalone passes FileName to VideoPlayer.url unchanged, so it holds the
+			// full path.
 			_manticoreVideo = new ManticoreVideoStandalone
 			{
 				PlaybackGO = _videoMeshStandAlone,
-				FileName = "/DD_trailer_in_build.mp4"
+				FileName = Application.streamingAssetsPath + "/DD_trailer_in_build.mp4"
 			};
             // Only the standalone mesh is used here. OnUpdate activates it.
             Destroy(_videoMeshNX);
@@ -121,6 +121,7 @@ namespace DimensionDrive.Scenes.PromoVideoController{
 			}
 			
 			DDSoundManager.Instance.FadeOutCutSceneSong();
+			DDInputManager.Instance.CleanUpInput();
             EventManager.Instance.RaiseEvent(new EventType(Globals.CLOSE_BLINDS, string.Empty));
 
 			GameLogic.Instance.UnRegisterFixedUpdatableObject(this);
@@ -135,6 +136,7 @@ namespace DimensionDrive.Scenes.PromoVideoController{
 		/// </summary>
 		void OnButtonPressed()
 		{
+			DDInputManager.Instance.CleanUpInput();
 			DDSoundManager.Instance.FadeOutCutSceneSong();
 			_manticoreVideo.OnStopVideo();
             OnExitScene();
