@@ -161,12 +161,16 @@ namespace DimensionDrive.Tests
             Assert.True(Engine.QuitRequested);
         }
 
-        [Fact]
-        public void LockedLevelIsRefused()
+        [Theory]
+        [InlineData(Return)]
+        [InlineData(Delete)]   // the mirror button, with the mirror levels open
+        public void LockedLevelIsRefused(KeyCode key)
         {
+            PlayerSettings.Instance.SetSlotCompleted();
+            PlayerSettings.Instance.SetMirorAsWwatched();
             ToSlots();
             Press(Return, Return);   // a new slot on NORMAL: level 1 is the only one open
-            Press(RightArrow, Return);
+            Press(RightArrow, key);
 
             Assert.DoesNotContain(Globals.MM_SHOW_WEAPONS, raised);
             Assert.Equal(0, GameCore.Instance.CurrentLevel);

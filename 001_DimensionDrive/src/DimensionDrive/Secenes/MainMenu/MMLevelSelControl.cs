@@ -264,9 +264,9 @@ namespace DimensionDrive.Secenes.MainMenu
         void OnAcceptMirrorButton()
         {
             MasterAudio.PlaySoundAndForget(SFX_Menus.DD_Menu_Click_SFX.ToString());
-            // Only the global mirror unlock is checked here, not the selected level's own unlock
-            // state.
-            if (!PlayerSettings.Instance.isMirroLevelsEnabled())
+            // Both the global mirror unlock and the selected level's own unlock state are
+            // checked here.
+            if (!PlayerSettings.Instance.isMirroLevelsEnabled() || !PlayerSettings.Instance.isLevelEnabled(GameSettings.Instance.LevelsConf.GetLevelNum(world, levelSelected)))
                 return;
 			
 			// Mirror level selected 
