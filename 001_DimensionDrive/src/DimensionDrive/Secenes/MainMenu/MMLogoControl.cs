@@ -43,7 +43,7 @@ namespace DimensionDrive.Secenes.MainMenu
             // Set to true so a key still held from an earlier screen does not skip the title; it
             // must be released first.
             isKeyPressed = true;
-            isJoyButtonPressed = false;
+            isJoyButtonPressed = true;
 
             // The panel shows only once: it is marked watched and saved immediately, so a quit
             // during the animation does not show it again.
