@@ -85,8 +85,9 @@ namespace DimensionDrive.Secenes.MainMenu
             // against the list taken by the latest call.
             _connectedControllers = IOController.Instance.GetPCController().GetConnectedControllersName();
 
-            // If the player's controller name is not in the list, the previous position is kept; a
+            // If the player's controller name is not in the list, the first position is used; a
             // later match overrides an earlier one when names repeat.
+            _currentControllerPosition = 0;
             for (int i = 0; i < _connectedControllers.Length; i++)
             {
                 if (_connectedControllers[i] == controllerName)
