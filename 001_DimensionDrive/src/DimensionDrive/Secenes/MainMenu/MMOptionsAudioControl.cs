@@ -89,9 +89,9 @@ namespace DimensionDrive.Secenes.MainMenu
 		{
 			gameObject.SetActive(true);
 
-            // Only x is tweened to -225, and y and z come from the world position. Input is bound
+            // Only x is tweened to -225, and y and z come from the local position. Input is bound
             // only after the slide ends, so presses during the animation are ignored.
-            LeanTween.move(rectTransform, new Vector3(-225, rectTransform.position.y, rectTransform.position.z), TransitionTime).
+            LeanTween.move(rectTransform, new Vector3(-225, rectTransform.localPosition.y, rectTransform.localPosition.z), TransitionTime).
 				setEase(LeanTweenType.easeInBack).setOnComplete(OnRegisterControl);
 		}
 

@@ -101,7 +101,7 @@ namespace DimensionDrive.Secenes.MainMenu
 
             // Input is registered only when the slide finishes, so presses during the animation
             // are ignored.
-            LeanTween.move(rectTransform, new Vector3(-225F, rectTransform.position.y, rectTransform.position.z), TransitionTime)
+            LeanTween.move(rectTransform, new Vector3(-225F, rectTransform.localPosition.y, rectTransform.localPosition.z), TransitionTime)
             .setEase(LeanTweenType.easeInBack).setOnComplete(OnRegisterControl);
         }
 

@@ -101,8 +101,8 @@ namespace DimensionDrive.Secenes.MainMenu
             // visit are dropped.
             OnUpdateOptionsValues();
             // Input is registered only when the slide finishes, so presses during the tween are
-            // ignored. Only x is fixed at -225; y and z keep the current world position.
-            LeanTween.move(rectTransform, new Vector3(-225, rectTransform.position.y, rectTransform.position.z), TransitionTime).setEase(LeanTweenType.easeInBack).setOnComplete(OnRegisterControl);
+            // ignored. Only x is fixed at -225; y and z keep the current local position.
+            LeanTween.move(rectTransform, new Vector3(-225, rectTransform.localPosition.y, rectTransform.localPosition.z), TransitionTime).setEase(LeanTweenType.easeInBack).setOnComplete(OnRegisterControl);
         }
 
         /// <summary>
