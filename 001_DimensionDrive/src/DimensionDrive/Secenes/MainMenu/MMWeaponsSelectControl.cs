@@ -96,9 +96,10 @@ namespace DimensionDrive.Secenes.MainMenu
 			HighLightWeaponSelectors();
 			UpdateSelectedWeapon();
 
-			// Shows the player's current data cubes. The needed cost is only updated when the
-			// selection moves, in the arrow handlers.
+			// Shows the player's current data cubes and the needed cost of the selected weapon.
+			// The arrow handlers update the needed cost when the selection moves.
 			_weaponDCControl.SetCurrentDataCubes(PlayerSettings.Instance.GetSlotDataCubes());
+			_weaponDCControl.SetNeededDataCubes(PlayerSettings.Instance.GetWeaponDC(GameCore.Instance.ActiveWeaponMain));
 
 			for (int i = 0; i < _slotsControl.Length; i++)
 			{
