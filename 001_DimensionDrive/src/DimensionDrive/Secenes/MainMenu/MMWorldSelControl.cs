@@ -90,13 +90,16 @@ namespace DimensionDrive.Secenes.MainMenu
             gameObject.SetActive(true);
             LeanTween.move(rectTransform, new Vector3(0f, originalPosition.y, originalPosition.z), TransitionTime).setEase(LeanTweenType.easeOutBack).setOnComplete(OnInTransitionEnded);
 
-			// Clamps only the upper end. A value of 0 or less is corrected later in OnWorldZoomIn,
-			// but OnResetWorldsIcons and OnUpdateTexts run first with that value.
+			// Clamps the value into the 1-based range before OnResetWorldsIcons and OnUpdateTexts use it.
 			worldSelected = GameSettings.Instance.LevelsConf.GetWorldForLevel(PlayerSettings.Instance.GetMaxLevelEnabled());
 
 			if (worldSelected > worldsIcons.Length)
 			{
 				worldSelected = worldsIcons.Length;
+			}
+			else if (worldSelected < 1)
+			{
+				worldSelected = 1;
 			}
 
 			OnResetWorldsIcons();
