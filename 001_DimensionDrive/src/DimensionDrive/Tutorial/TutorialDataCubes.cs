@@ -27,6 +27,8 @@ namespace DimensionDrive.Tutorial{
 
 		YesNoDialogControl yesNoControl;
 
+		bool dataCubePicked;
+
 		public TutorialDataCubes()
 		{
 			//Nothing to do
@@ -98,6 +100,7 @@ namespace DimensionDrive.Tutorial{
 			tutorialComic.SetActive(false);
             // The enemy camera speed is changed for the play part of the tutorial.
             CameraManager.Instance.ChangeCamSpeed(CameraManager.CAMERAS.ENEMIES, 2f);
+            dataCubePicked = false;
             EventManager.Instance.AddEventListener(Globals.PU_DATA_CUBE, OnEvent);
 			OnRegisterControl();
 		}
@@ -113,7 +116,9 @@ namespace DimensionDrive.Tutorial{
 		void OnEvent(EventType evt){
 			
             // Waits 1 second after the cube pickup before showing the closing dialog. The listener
-            // is never removed, so every pickup starts another timer.
+            // is never removed, but only the first pickup starts the timer.
+            if (dataCubePicked) return;
+            dataCubePicked = true;
             GameLogic.Instance.StartCoroutine(new Timer(1f,false,OnEndDialog).Start());
 		}
 
