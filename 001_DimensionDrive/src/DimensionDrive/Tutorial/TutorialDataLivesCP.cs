@@ -25,6 +25,7 @@ namespace DimensionDrive.Tutorial
         private GameObject lifeGO;
         private PlayerControl playerControl;
         private YesNoDialogControl yesNoControl;
+        private bool respawnHandled;
 
         public TutorialDataLivesCP()
         {
@@ -88,8 +89,9 @@ namespace DimensionDrive.Tutorial
         {
             tutorialComic.SetActive(false);
             CameraManager.Instance.ChangeCamSpeed(CameraManager.CAMERAS.ENEMIES, 2f);
-            // The listener is never removed here, so every later NEW_RESPAWN_POS event starts
-            // another one second timer.
+            // The listener is never removed here, so only the first NEW_RESPAWN_POS event after
+            // this point starts the one second timer.
+            respawnHandled = false;
             EventManager.Instance.AddEventListener(Globals.NEW_RESPAWN_POS, OnEvent);
             OnRegisterControl();
         }
@@ -108,6 +110,9 @@ namespace DimensionDrive.Tutorial
 
         private void OnEvent(EventType evt)
         {
+            if (respawnHandled)
+                return;
+            respawnHandled = true;
             // The one second delay lets the respawn play out before controls are cleared and the
             // closing dialog opens.
             GameLogic.Instance.StartCoroutine(new Timer(1f, false, OnEndDialog).Start());
