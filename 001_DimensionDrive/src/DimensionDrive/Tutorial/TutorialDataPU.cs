@@ -94,10 +94,14 @@ namespace DimensionDrive.Tutorial
 
         /// <summary>
         /// The two pickups may come in either order. The timer starts only on the event that
-        /// completes the pair, or again on any later pickup after that.
+        /// completes the pair; later pickups are ignored.
         /// </summary>
         private void OnEvent(EventType evt)
         {
+            if (isShieldTaken && isWeaponTaken)
+            {
+                return;
+            }
             if (evt.type.Equals(Globals.PU_ADD_SHIELD))
             {
                 isShieldTaken = true;
