@@ -337,7 +337,7 @@ namespace DimensionDrive.Tests
             var steps = new (int lines, System.Action action)[]
             {
                 (1, () => Press(KeyCode.Z, 1.2f)),                                  // fire for a second
-                (2, () => { Kill(100); Run(11f); }),                                // shoot an enemy down; ten seconds on it is checked
+                (2, () => { Run(11f); Kill(100); Run(10f); }),                      // no kill in ten seconds gives ten more; a kill then
                 (2, () => Press(KeyCode.Z, 2.2f)),                                  // fire for two seconds
                 (1, () => Raise(Globals.ENERGY_WARNING)),                           // run the energy low
                 (2, () => Press(KeyCode.X)),                                        // jump

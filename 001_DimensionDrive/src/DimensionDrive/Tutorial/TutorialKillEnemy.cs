@@ -104,8 +104,8 @@ namespace DimensionDrive.Tutorial
         }
 
         /// <summary>
-        /// Input is cleared even with no kill, and nothing is rescheduled, so without a kill the
-        /// step never finishes.
+        /// Input is cleared at every check; without a kill the controls are registered again and
+        /// the ten second window starts over.
         /// </summary>
         private void OnCheckEnemyKilled()
         {
@@ -123,6 +123,11 @@ namespace DimensionDrive.Tutorial
                 leftController.OnStart(rdd, OnEndDialogEnded);
                 // Fire is released after the dialog starts, since input was already cleared.
                 playerControl.OnFireUp();
+            }
+            else
+            {
+                OnRegisterControls();
+                GameLogic.Instance.StartCoroutine(new Timer(10f, false, OnCheckEnemyKilled).Start());
             }
         }
 
