@@ -29,6 +29,7 @@ namespace DimensionDrive.Tutorial
 		private GameObject shieldsGO;
 
 		private YesNoDialogControl yesNoControl;
+		private bool endDialogPending;
 
 		public TutorialShields ()
 		{
@@ -96,6 +97,7 @@ namespace DimensionDrive.Tutorial
 		private void OnStartEnemies ()
 		{
 			tutorialComic.SetActive (false);
+			endDialogPending = false;
 			// Sets the enemies camera speed to 5 so enemies approach the player.
 			CameraManager.Instance.ChangeCamSpeed (CameraManager.CAMERAS.ENEMIES, 5);
 			EventManager.Instance.AddEventListener (Globals.PLAYER_COL_WEAPON, OnEvent);
@@ -104,10 +106,14 @@ namespace DimensionDrive.Tutorial
 		}
 
 		/// <summary>
-		/// Every weapon hit starts a new one-second timer; the listener is not removed here.
+		/// Only the first weapon hit starts a one-second timer; the listener is not removed here.
 		/// </summary>
 		private void OnEvent (EventType evt)
 		{
+			if (endDialogPending) {
+				return;
+			}
+			endDialogPending = true;
 			GameLogic.Instance.StartCoroutine (new Timer (1f, false, OnEndDialog).Start ());
 		}
 
