@@ -95,6 +95,10 @@ namespace DimensionDrive.Weapons.Enemies
         {
             // Stops the shadow and discharge tweens before the object goes back to the pool.
             LeanTween.cancel(gameObject);
+            if (laserShadow != null)
+                LeanTween.cancel(laserShadow);
+            if (fxDischarge != null)
+                LeanTween.cancel(fxDischarge);
 
             StopAllCoroutines();
             transform.parent = parent;
