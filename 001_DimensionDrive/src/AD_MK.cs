@@ -16,11 +16,11 @@ public class AD_MK : Enemy {
 
         // float.Parse throws if a key's value is not a number, so every listed key has to be
         // present and numeric.
-        timeFiring = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_TIME_FIRING", EnemyConfiguration.CONF_TYPE.BL_CONF));
-        weaponRotSpeed = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_WEAPON_ROT_SPEED", EnemyConfiguration.CONF_TYPE.BL_CONF));
+        timeFiring = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_TIME_FIRING", EnemyConfiguration.CONF_TYPE.BL_CONF), System.Globalization.CultureInfo.InvariantCulture);
+        weaponRotSpeed = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_WEAPON_ROT_SPEED", EnemyConfiguration.CONF_TYPE.BL_CONF), System.Globalization.CultureInfo.InvariantCulture);
 
-        rigthAngle = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_WEAPON_RIGHT_ANGLE", EnemyConfiguration.CONF_TYPE.BL_CONF));
-        leftAngle = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_WEAPON_LEFT_ANGLE", EnemyConfiguration.CONF_TYPE.BL_CONF));
+        rigthAngle = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_WEAPON_RIGHT_ANGLE", EnemyConfiguration.CONF_TYPE.BL_CONF), System.Globalization.CultureInfo.InvariantCulture);
+        leftAngle = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_WEAPON_LEFT_ANGLE", EnemyConfiguration.CONF_TYPE.BL_CONF), System.Globalization.CultureInfo.InvariantCulture);
 
     }
 

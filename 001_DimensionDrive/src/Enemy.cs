@@ -63,12 +63,12 @@ public abstract class Enemy
 
         // Every configuration key is the enemy name plus a suffix, and float.Parse throws if a
         // value is missing or not a number.
-        energyGiven = float.Parse(EnemyConfiguration.Instance.GetValueForKey(name + "_ENERGY_GIVEN", _conf));
-        shield = float.Parse(EnemyConfiguration.Instance.GetValueForKey(name + "_SHIELD", _conf));        
-        pointsGiven = float.Parse(EnemyConfiguration.Instance.GetValueForKey(name + "_POINTS_GIVEN", _conf));
-        vSpeed = float.Parse(EnemyConfiguration.Instance.GetValueForKey(name + "_SPEED", _conf));
+        energyGiven = float.Parse(EnemyConfiguration.Instance.GetValueForKey(name + "_ENERGY_GIVEN", _conf), System.Globalization.CultureInfo.InvariantCulture);
+        shield = float.Parse(EnemyConfiguration.Instance.GetValueForKey(name + "_SHIELD", _conf), System.Globalization.CultureInfo.InvariantCulture);        
+        pointsGiven = float.Parse(EnemyConfiguration.Instance.GetValueForKey(name + "_POINTS_GIVEN", _conf), System.Globalization.CultureInfo.InvariantCulture);
+        vSpeed = float.Parse(EnemyConfiguration.Instance.GetValueForKey(name + "_SPEED", _conf), System.Globalization.CultureInfo.InvariantCulture);
         isActive = false;
-        firingRate = float.Parse(EnemyConfiguration.Instance.GetValueForKey(name + "_FIRING_RATE", _conf));
+        firingRate = float.Parse(EnemyConfiguration.Instance.GetValueForKey(name + "_FIRING_RATE", _conf), System.Globalization.CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -109,8 +109,8 @@ public abstract class Enemy
 
             if (xTmp != string.Empty && xTmp != "NO-VALUE" && zTmp != string.Empty && zTmp != "NO-VALUE")
             {
-                x = float.Parse(xTmp);
-                z = float.Parse(zTmp);
+                x = float.Parse(xTmp, System.Globalization.CultureInfo.InvariantCulture);
+                z = float.Parse(zTmp, System.Globalization.CultureInfo.InvariantCulture);
 
                 tmpPath.Add(new Vector3(x, 0, z));
             }
