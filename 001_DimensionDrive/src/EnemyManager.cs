@@ -382,10 +382,9 @@ public class EnemyManager: SingletonAsComponent<EnemyManager>
 		{
 			if (child.childCount > 0)
 			{
-				// The count returned from nested levels is dropped here, so only direct children
-				// add to the returned total, though nested spawners are still added to
-				// spawnersList and enemies_list.
-				this.LoadEnemiesIncChild(child);
+				// The count returned from nested levels is added to the returned total, and
+				// nested spawners are also added to spawnersList and enemies_list.
+				enemiesPerLevel += this.LoadEnemiesIncChild(child);
 			}
 			
 			if(child.gameObject.activeSelf)
