@@ -18,7 +18,6 @@ public class EnemyPlayGivenAnim : EnemyAction, IUpdatableObject
 		OnFinish = _onFinish;
 		animName = _animName;
 		animator = _animator;
-		GameLogic.Instance.RegisterFixedUpdatableObject(this);
 		ActionStart ();
 		endAnimName = (_endAnimName.Equals (string.Empty)) ? "Idle" : _endAnimName;
 	}
@@ -45,6 +44,7 @@ public class EnemyPlayGivenAnim : EnemyAction, IUpdatableObject
 
 	public override void ActionStart ()
 	{
+		GameLogic.Instance.RegisterFixedUpdatableObject(this);
 		OnStartAnimation ();	
 	}
 
@@ -57,7 +57,7 @@ public class EnemyPlayGivenAnim : EnemyAction, IUpdatableObject
 	private void OnEndAnimation()
 	{	
 		// Unregistering here means OnUpdate cannot call OnFinish again for the same run.
-		animator.Play ("Idle", -1);
+		animator.Play (endAnimName, -1);
 		GameLogic.Instance.UnRegisterFixedUpdatableObject(this);
 		animator.enabled = false;
 		if (OnFinish != null) {
