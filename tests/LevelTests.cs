@@ -214,6 +214,12 @@ namespace DimensionDrive.Tests
             }
             else if (downs == 2)
                 Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            else
+            {
+                GameCore.Instance.player1.shield = 0;
+                Run(10f);
+                Assert.Equal(1, GameCore.Instance.player1.shield);   // one regen timer after the restart
+            }
         }
 
         [Theory]

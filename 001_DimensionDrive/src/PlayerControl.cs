@@ -60,6 +60,7 @@ public class PlayerControl : TAGameObject
     private PlayerData playerData;
     private PlayerData otherPlayerData;  
     private PlayerJumpWarningControl jumpWarningControl;
+    private Coroutine shieldRegenRoutine;
 
     private void Start()
     {
@@ -141,7 +142,11 @@ public class PlayerControl : TAGameObject
             // In co-op only player 2 runs the regen timer, and OnShieldReload also feeds the other
             // player, so one timer refills both ships and they never get a double reload.
             if(playerNum== 2 || GameSettings.Instance.GameMode != GameSettings.GAME_MODES.TWO_PLAYER_COOP)
-                StartCoroutine(new Timer(shieldReloadTime, true, OnShieldReload).Start());
+            {
+                if (shieldRegenRoutine != null)
+                    StopCoroutine(shieldRegenRoutine);
+                shieldRegenRoutine = StartCoroutine(new Timer(shieldReloadTime, true, OnShieldReload).Start());
+            }
             
 			warningHintControl.gameObject.SetActive(true);
 			jumpWarningHintGO.SetActive(true);
@@ -174,9 +179,9 @@ public class PlayerControl : TAGameObject
 		// A new list is built on each initialization, so restarts do not leave stale actions
 		// behind.
 		playerData.AvailabeActions = new System.Collections.Generic.List<PlayerData.PLAYER_ACTIONS>();
-		playerData.AvailabeActions.Add(PlayerData.PLAYER_ACTIONS.JUMP);
+		playerData.AvailabeActions.Add(PlayerData.PLAYER_ACTIONS.FIRE);
 		if (GameSettings.Instance.IsJumpEnabled(GameCore.Instance.CurrentLevel))
-			playerData.AvailabeActions.Add(PlayerData.PLAYER_ACTIONS.FIRE);
+			playerData.AvailabeActions.Add(PlayerData.PLAYER_ACTIONS.JUMP);
 
 		// Level 20 always allows reverse, whatever the settings say.
 		if (GameSettings.Instance.IsReverseEnabled(GameCore.Instance.CurrentLevel) || GameCore.Instance.CurrentLevel == 20)
@@ -216,10 +221,10 @@ public class PlayerControl : TAGameObject
         appearAnim.enabled = false;
         playerHintGO.SetActive(true);
 
+        _jumpControl.OnEnabeAnimator();
         // Only player 1 raises the ended event, so listeners get it once even with two ships.
         if (playerNum != 1 )
             return;       
-        _jumpControl.OnEnabeAnimator();
         EventManager.Instance.RaiseEvent(new EventType(Globals.PLAYER_LEVEL_ENTER_ENDED, string.Empty));   
     }
 
@@ -763,7 +768,7 @@ public class PlayerControl : TAGameObject
 			if(playerNum ==2 || GameSettings.Instance.GameMode != GameSettings.GAME_MODES.TWO_PLAYER_COOP)
             if (GameSettings.Instance.difficultyMode == GameSettings.DIFFICULTY_MODES.NORMAL)
             {
-                StartCoroutine(new Timer(shieldReloadTime, true, OnShieldReload).Start());
+                shieldRegenRoutine = StartCoroutine(new Timer(shieldReloadTime, true, OnShieldReload).Start());
             }
         }
     }
