@@ -116,8 +116,8 @@ public class PlayerDash
             // Moves along local x by the dash distance times the direction, e.g. direction -1 with
             // distance 3 moves 3 units left in 0.1 s.
             Vector3 finalPos = PlayerDataRef.playerTransform.localPosition + new Vector3(PlayerDataRef.PlayerDashDistance * direction, 0, 0);
-            // The returned tween id is not kept, so _ltID stays -1 and the cancel calls never run.
-            LeanTween.moveLocal(PlayerDataRef.playerTransform.gameObject, finalPos, DASH_TIME).setOnComplete(OnDashEnded);
+            // The returned tween id is kept so the dash tween can be cancelled when the dash ends early.
+            _ltID = LeanTween.moveLocal(PlayerDataRef.playerTransform.gameObject, finalPos, DASH_TIME).setOnComplete(OnDashEnded).id;
             state = DASH_STATE.DASHING;
         }
     }
