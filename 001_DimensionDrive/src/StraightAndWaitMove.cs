@@ -81,6 +81,8 @@ public class StraightAndWaitMove : Move
     private void OnPrepareFire(Transform _codeObj, Enemy _enemyData, Transform _artObj = null)
     {
         data.state = StrWaitData.STR_WAIT_STEPS.WAIT_AND_FIRE;
+        // The timer fires once after 1 second and ends the wait.
+        LevelLoader.MakeCoroutine(new ObdaRex.Timer(1, false, OnFireEnds).Start());
     }
 
     private void PrepareToLeave(Transform _artObj)
