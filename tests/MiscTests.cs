@@ -59,7 +59,7 @@ namespace DimensionDrive.Tests
         }
 
         [Fact]
-        public void J14_JumpsCompleteAnAchievementThatANewRunReadsBack()
+        public void JumpsCompleteAnAchievementThatANewRunReadsBack()
         {
             GameCore.Instance.CurrentLevel = 0;                         // the tutorial has no cutscene flag
             Make<AchievementsManager>("AchievementsManager");           // its scene keeps it from the boot on
@@ -95,7 +95,7 @@ namespace DimensionDrive.Tests
         private static string Row(GameObject row) { return string.Join(" ", Array.ConvertAll(row.GetComponentsInChildren<Text>(), t => t.text)); }
 
         [Fact]
-        public void J15_ReportUploadsTheScoreAndShowsTheTopEntriesAndTheOwnEntry()
+        public void ReportUploadsTheScoreAndShowsTheTopEntriesAndTheOwnEntry()
         {
             SteamAPI.Shutdown();
             SteamUserStats.AddEntry("DDLD", 7, "Vera", 900000);       // level 3's board: "DDL" + 13 in hex
@@ -125,7 +125,7 @@ namespace DimensionDrive.Tests
         }
 
         [Fact]
-        public void J15_MenuBoardWrapsFromTheFirstLevelToTheLast()
+        public void MenuBoardWrapsFromTheFirstLevelToTheLast()
         {
             SteamAPI.Shutdown();
             SteamUserStats.AddEntry("DDL23", 7, "Vera", 4200);        // level 13: "DDL" + 35 in hex
@@ -160,7 +160,7 @@ namespace DimensionDrive.Tests
         }
 
         [Fact]
-        public void J20_EndingShowsItsSubtitlesInOrderAndASkipLeadsToTheCredits()
+        public void EndingShowsItsSubtitlesInOrderAndASkipLeadsToTheCredits()
         {
             Boot();
             List<string> flow = Listen(Globals.CLOSE_BLINDS, Globals.FLOW_TO_CREDITS);
@@ -180,7 +180,7 @@ namespace DimensionDrive.Tests
         }
 
         [Fact]
-        public void J20_MissionReportConfirmClosesTheBlindsThenRunsTheOption()
+        public void MissionReportConfirmClosesTheBlindsThenRunsTheOption()
         {
             Boot();
             List<string> flow = Listen(Globals.CLOSE_BLINDS, Globals.FLOW_LOAD_LEVEL);
@@ -206,7 +206,7 @@ namespace DimensionDrive.Tests
         }
 
         [Fact]
-        public void J20_ManticoreChainsItsBundlesAndEndsAtTheMainMenu()
+        public void ManticoreChainsItsBundlesAndEndsAtTheMainMenu()
         {
             AssetsBundleManager.Instance.OnInitialize();
             AssetsBundleManager.Instance.LoadAB("shared", true);
@@ -230,7 +230,7 @@ namespace DimensionDrive.Tests
         [Theory]
         [InlineData(true, "FLOW_LOAD_CONTROLLER")]                  // a new slot goes on to the controllers
         [InlineData(false, "FLOW_TO_MAIN_MENU")]
-        public void J20_IntroClosesTheBlindsWhenItsAnimationEndsAndLeadsOn(bool firstTime, string nextEvent)
+        public void IntroClosesTheBlindsWhenItsAnimationEndsAndLeadsOn(bool firstTime, string nextEvent)
         {
             Boot();
             GameCore.Instance.IsFirstTime = firstTime;
@@ -248,7 +248,7 @@ namespace DimensionDrive.Tests
         }
 
         [Fact]
-        public void J20_CreditsTwoSkipsEndAtTheMenuAndTheFanAchievementCompletes()
+        public void CreditsTwoSkipsEndAtTheMenuAndTheFanAchievementCompletes()
         {
             GameCore.Instance.CurrentLevel = 13;
             Make<AchievementsManager>("AchievementsManager");
@@ -275,7 +275,7 @@ namespace DimensionDrive.Tests
         [Theory]
         [InlineData(false, 1)]
         [InlineData(true, 0)]                                           // a key starts the count again
-        public void J20_IdleTimeLeadsToThePromoVideo(bool keyPressed, int videos)
+        public void IdleTimeLeadsToThePromoVideo(bool keyPressed, int videos)
         {
             Boot();
             List<string> flow = Listen(Globals.FLOW_TO_VIDEO_PLAY);
@@ -290,7 +290,7 @@ namespace DimensionDrive.Tests
         [Theory]
         [InlineData(false, 2f)]                                         // played to its end
         [InlineData(true, 0.2f)]                                        // skipped with Enter
-        public void J20_PromoVideoClosesTheBlindsThenGoesToTheMenu(bool skip, float seconds)
+        public void PromoVideoClosesTheBlindsThenGoesToTheMenu(bool skip, float seconds)
         {
             Boot();
             List<string> flow = Listen(Globals.CLOSE_BLINDS, Globals.FLOW_TO_MAIN_MENU);
@@ -310,7 +310,7 @@ namespace DimensionDrive.Tests
         }
 
         [Fact]
-        public void J20_MoviePlayAlternatesItsTwoClipsUntilAKeyGoesToTheMenu()
+        public void MoviePlayAlternatesItsTwoClipsUntilAKeyGoesToTheMenu()
         {
             Boot();
             List<string> flow = Listen(Globals.FLOW_TO_MAIN_MENU);
@@ -327,7 +327,7 @@ namespace DimensionDrive.Tests
         }
 
         [Fact]
-        public void J21_ConsoleCommandsAndHotkeysTakeEffectOnThePlayers()
+        public void ConsoleCommandsAndHotkeysTakeEffectOnThePlayers()
         {
             Boot("-debug");
             GameCore.Instance.Initialize();
@@ -351,7 +351,7 @@ namespace DimensionDrive.Tests
         [Theory]
         [InlineData("-debug", true)]
         [InlineData("-release", false)]
-        public void J21_DebugToolsLiveOnlyInDebugBuilds(string build, bool kept)
+        public void DebugToolsLiveOnlyInDebugBuilds(string build, bool kept)
         {
             Boot(build);
             PlayerSettings.Instance.CreateNewSlot(0);
@@ -377,7 +377,7 @@ namespace DimensionDrive.Tests
         }
 
         [Fact]
-        public void J22_LevelStartIsSentWithModeDifficultyAndLevel()
+        public void LevelStartIsSentWithModeDifficultyAndLevel()
         {
             Analytics.SentEvents.Clear();
             Boot();
@@ -411,7 +411,7 @@ namespace DimensionDrive.Tests
         [InlineData("OrbitAround", "position", 0, 0, -1)]              // from (1, 0, 0), a quarter turn around the origin
         [InlineData("PulsateScale", "scale", 0.952f, 0.952f, 0.952f)]  // easing from 1 toward 0.5 by dt/10 a frame
         [InlineData("ScrollUV", "uv", 0.5f, 0.5f, 0)]                  // offset = time x speed
-        public void J23_EffectScriptsChangeTheirObjectsEachFrame(string script, string what, float x, float y, float z)
+        public void EffectScriptsChangeTheirObjectsEachFrame(string script, string what, float x, float y, float z)
         {
             GameObject effect = Effects[script]();
             if (script == "OrbitAround")
