@@ -376,7 +376,7 @@ public class EnemyManager: SingletonAsComponent<EnemyManager>
 	/// </summary>
 	int LoadEnemiesIncChild(Transform _childToLoad){
 		int enemiesPerLevel = 0;
-        EnemySpawnerBase soundEspawner;
+        EnemySpawnerBase spawner;
 
 		foreach(Transform child in _childToLoad)
 		{
@@ -394,22 +394,22 @@ public class EnemyManager: SingletonAsComponent<EnemyManager>
 
 				if (enemies_list.lst.ContainsKey(name)){
 		
-						soundEspawner = child.GetComponent<EnemySpawnerBase>();
-						if (soundEspawner != null){
+						spawner = child.GetComponent<EnemySpawnerBase>();
+						if (spawner != null){
 							int val = 0;
-							if (soundEspawner.type.Equals(EnemySpawnerBase.spawnerTypes.MK1)){
+							if (spawner.type.Equals(EnemySpawnerBase.spawnerTypes.MK1)){
 								val = 0;
-							}else if (soundEspawner.type.Equals(EnemySpawnerBase.spawnerTypes.MK2)){
+							}else if (spawner.type.Equals(EnemySpawnerBase.spawnerTypes.MK2)){
 								val = 1;
 							}else{
 								val = 2;
 							}
 
 							// A spawner with numEnemies 0 still counts as one enemy.
-							enemiesPerLevel += soundEspawner.numEnemies == 0 ? 1 : soundEspawner.numEnemies;
+							enemiesPerLevel += spawner.numEnemies == 0 ? 1 : spawner.numEnemies;
 
-							spawnersList.Add(soundEspawner);
-							enemies_list.lst[name][val] += soundEspawner.GetNumEnemies();
+							spawnersList.Add(spawner);
+							enemies_list.lst[name][val] += spawner.GetNumEnemies();
 						}
 				}
 			}
