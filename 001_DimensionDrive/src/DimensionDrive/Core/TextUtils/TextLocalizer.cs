@@ -61,15 +61,22 @@ namespace DimensionDrive.Core.TextUtils {
 				TextField.text = string.Empty;
 				return;
 			}
-			string text = LocalizationManager.Instance.GetTextForKey(TextId.Trim());
-			if (Replacements != null && text != null)
+			TextField.text = Replace(LocalizationManager.Instance.GetTextForKey(TextId.Trim()), Replacements);
+		}
+
+		/// <summary>
+		/// Puts each value in place of its key in the text; a null value gives an empty string.
+		/// </summary>
+		public static string Replace(string text, Hashtable replacements)
+		{
+			if (replacements != null && text != null)
 			{
-				foreach (DictionaryEntry entry in Replacements)
+				foreach (DictionaryEntry entry in replacements)
 				{
 					text = text.Replace(entry.Key.ToString(), entry.Value == null ? string.Empty : entry.Value.ToString());
 				}
 			}
-			TextField.text = text;
+			return text;
 		}
 
 		/// <summary>

@@ -76,15 +76,7 @@ namespace DimensionDrive.Core.TextUtils
                 return;
             }
 
-            string text = LocalizationManager.Instance.GetTextForKey(TextId.Trim());
-            if (text != null && Replacements != null)
-            {
-                foreach (DictionaryEntry entry in Replacements)
-                {
-                    text = text.Replace(entry.Key.ToString(), System.Convert.ToString(entry.Value));
-                }
-            }
-            TextField.text = text;
+            TextField.text = TextLocalizer.Replace(LocalizationManager.Instance.GetTextForKey(TextId.Trim()), Replacements);
         }
 
         /// <summary>
