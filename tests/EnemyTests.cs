@@ -103,11 +103,25 @@ namespace DimensionDrive.Tests
             }).ToArray();
         }
 
+        /// <summary>The art prefabs of the AT tiers: control, animator and collider.</summary>
+        private static GameObject[] ATArt()
+        {
+            return new[] { "AT_MK1_ART", "AT_MK2_ART", "AT_MK3_ART" }.Select(name =>
+            {
+                GameObject art = Prefab(name, "Hull");
+                AT_MK_Control control = art.AddComponent<AT_MK_Control>();
+                SetField(control, "enemyColControl", art.transform.Find("Hull").gameObject.AddComponent<EnemyCollisionControl>());
+                SetField(control, "_animator", art.AddComponent<Animator>());
+                SetField(control, "_reseteableObjects", new GameObject[0]);
+                return art;
+            }).ToArray();
+        }
+
         /// <summary>The level: its enemy containers with what the test puts in them, then the level rig and its loaded signal.</summary>
         private void Level(string family, GameObject[] artPrefabs, Action content)
         {
             Make<EnemyManager>("EnemyManager", "_preloadConf", new[] { new EnemyManager.PreloadEnemiesData { enemyType = family, preloadAmmount = new[] { 1, 1, 1 } } }.Where(f => family != null).ToArray(),
-                "_vyperPrefabs", artPrefabs, "_healtBarPrefab", Prefab("HealthBar"), "_healtBarBossPrefab", Prefab("HealthBar"),
+                family == "AT" ? "_trackerPrefabs" : "_vyperPrefabs", artPrefabs, "_healtBarPrefab", Prefab("HealthBar"), "_healtBarBossPrefab", Prefab("HealthBar"),
                 "enemyPools", new GameObject("Pools").transform);
             enemiesLeft = new GameObject("EnemiesLeft");
             new GameObject("EnemiesRight");
@@ -200,6 +214,22 @@ namespace DimensionDrive.Tests
             Hit(shots[0], "Player", LevelRig.Ship(1).transform);
             Assert.Equal("1", Assert.Single(events, e => e.type == Globals.PLAYER_COL_WEAPON).data);
             Assert.False(shots[0].gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void AWaveWhoseEnemiesAllDieGivesItsSpawnPointBackToTheSpawner()
+        {
+            AT_MK_Spawner spawner = null;
+            Level("AT", ATArt(), () => spawner = Spawner<AT_MK_Spawner>("AT_Wave", "type", EnemySpawnerBase.spawnerTypes.MK1, "numEnemies", 2,
+                "jsonInput", Json("[{'stepType':'Wait','stepNum':0,'time':0.5},{'stepType':'Die','stepNum':1}]")));
+
+            spawner.SendMessage("OnTriggerExit", CameraCollider("LTopCameraCollider"));
+            Run(0.1f);
+            Assert.Equal(2, EnemyManager.Instance.NoScrollLeft.GetComponentsInChildren<AT_MK_Control>().Length);
+            Assert.NotSame(spawner.transform, spawner.spawnerObject.transform.parent);
+            Run(1f);
+            Assert.Empty(EnemyManager.Instance.NoScrollLeft.GetComponentsInChildren<AT_MK_Control>());
+            Assert.Same(spawner.transform, spawner.spawnerObject.transform.parent);
         }
 
         private Boss02Controller Boss02()

@@ -63,9 +63,6 @@ namespace DimensionDrive.Enemies.Spawners
                 controlScripts[i].actionManager.ActionsList = enemyActions;
                 controlScripts[i].actionManager.OnManagerFinished = controlScripts[i].OnFininshActions;
                 controlScripts[i].Initialize(enemyFullName, OnDespwanEnemyArt, artPrefab);
-                // OnInitSpawnedEnemy already adds this art, so each enemy appears twice in
-                // artPrefabList.
-                artPrefabList.Add(artPrefab);
             }
         }
 
