@@ -79,6 +79,22 @@ namespace DimensionDrive.Tests
             Assert.Equal(States.IN_PROGRESS, State(Types.FAN));
         }
 
+        [Fact]
+        public void TheMillionthShotOnALateLevelCompletesItsAchievement()
+        {
+            GameCore.Instance.CurrentLevel = 9;
+            Make<AchievementsManager>("AchievementsManager");
+            Run(0.1f);
+            LevelRig.Manager<EnemyWeaponsManager>();
+            Make<LevelAsyncLoader>("LevelAsyncLoader");
+            Run(0.1f);
+            for (int i = 1; i < Globals.ONE_MIL; i++)
+                Raise(Globals.ACH_MILLION);
+            Assert.Equal(States.IN_PROGRESS, State(Types.ONEMILLION));
+            Raise(Globals.ACH_MILLION);
+            Assert.Equal(States.COMPLETED_AND_HOLD, State(Types.ONEMILLION));
+        }
+
         // Leaderboard rows as the panels hold them: Position, Name and Score texts under each row.
         private static GameObject[] Rows(int count)
         {

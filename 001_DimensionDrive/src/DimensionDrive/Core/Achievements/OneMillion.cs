@@ -49,9 +49,9 @@ namespace DimensionDrive.Core.Achievements
         /// <param name="evt">Event arg</param>
         void OnEvent(ObdaRex.EventType evt)
         {
-            // The check runs before the increment, so completion comes on the event after the
-            // count reaches Globals.ONE_MIL.
-            if (_bulletsFired >= Globals.ONE_MIL)
+            // The check counts the current event, so the one that brings the count to
+            // Globals.ONE_MIL completes it.
+            if (_bulletsFired + 1 >= Globals.ONE_MIL)
             {
                  OnChangeState(AchievementsManager.EChallengeState.COMPLETED_AND_HOLD);
                  EventManager.Instance.RemoveEventListener(Globals.ACH_MILLION, OnEvent);
