@@ -339,15 +339,29 @@ namespace DimensionDrive.Tests
             float x = ship.localPosition.x;
             Hold(KeyCode.V);
             Assert.Equal(reversedSpeed, CameraManager.Instance.eCamLeftSpeed);
+            // Facing down, the down key starts the main engine and its release stops it, so the next press starts it again.
+            Animator engine = LevelRig.Ship(1).transform.Find("MainThruster").GetComponent<Animator>();
+            Hold(KeyCode.DownArrow);
+            Run(0.5f);
+            Hold(KeyCode.DownArrow);
+            Assert.Equal(level > 1, engine.GetCurrentAnimatorStateInfo(0).normalizedTime < 0.5f);
             Hold(KeyCode.V);
             Assert.Equal(30f, CameraManager.Instance.eCamLeftSpeed);
-            Keys.SetKey(KeyCode.LeftArrow, true);
-            Keys.SetKey(KeyCode.C, true);
-            Engine.Step(1f / 30f);
-            Keys.SetKey(KeyCode.LeftArrow, false);
-            Keys.SetKey(KeyCode.C, false);
-            Run(0.2f);
+            System.Action dashLeft = () =>
+            {
+                Keys.SetKey(KeyCode.LeftArrow, true);
+                Keys.SetKey(KeyCode.C, true);
+                Engine.Step(1f / 30f);
+                Keys.SetKey(KeyCode.LeftArrow, false);
+                Keys.SetKey(KeyCode.C, false);
+                Run(0.2f);
+            };
+            dashLeft();
             Assert.Equal(moved, x - ship.localPosition.x, 0);
+            Transform effect = LevelRig.Ship(1).transform.Find("DashEffect");
+            float facing = effect.localEulerAngles.y;
+            dashLeft();
+            Assert.Equal(facing, effect.localEulerAngles.y, 1);     // a second dash the same way faces the same way
         }
 
         [Fact]

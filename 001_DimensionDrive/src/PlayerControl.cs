@@ -10,6 +10,7 @@ using DimensionDrive.Player.PlayerActions;
 using DimensionDrive.Cameras;
 using DimensionDrive.Weapons.Player;
 using ObdaRex;
+using EventType = ObdaRex.EventType;
 
 public class PlayerControl : TAGameObject
 {
@@ -633,6 +634,8 @@ public class PlayerControl : TAGameObject
     {
 		rotationControl.OnBackToOriginForward();
 		playerData.currentVState = PlayerData.PLAYER_VERTICAL.NONE;
+
+		playerMove.OnPlayerDownR();
     }
 
 	private void OnDash()

@@ -109,9 +109,9 @@ public class PlayerDash
                 GameCore.Instance.IsPlayer2Dashing = true;
 
             DDSoundManager.Instance.PlayGamePlayerSFX(SFX_GamePlay_GamePlayer.DD_Player_Dash);
-            // Flips the effect around the up axis each dash; its facing depends on every earlier
-            // rotation, not just this direction.
-            DashEffect.transform.Rotate(Vector3.up, 180 * direction * -1);
+            // Sets the effect's turn around the up axis on each dash, so its facing does not
+            // depend on earlier dashes.
+            DashEffect.transform.localRotation = Quaternion.AngleAxis(180 * direction * -1, Vector3.up);
             DashEffect.SetActive(true);
             // Moves along local x by the dash distance times the direction, e.g. direction -1 with
             // distance 3 moves 3 units left in 0.1 s.

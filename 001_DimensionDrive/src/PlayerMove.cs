@@ -131,6 +131,10 @@ internal class PlayerMove
         engineController.OnStopEngineM();
     }
 
+    public void OnPlayerDownR() {
+        engineController.OnStopEngineM();
+    }
+
     public void OnPlayerDown(float axisVal) {
         OnPlayerMove (Vector3.back * axisVal);
         if(playerData.reverseState.Equals(PlayerData.REVERSE_STEPS.FACING_DOWN)) {
