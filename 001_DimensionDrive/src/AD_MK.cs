@@ -1,7 +1,6 @@
 using UnityEngine;
 /// <summary>
-/// The constructor reads each setting from BL_CONF whatever _conf is passed, using keys built as
-/// the name plus a suffix.
+/// The constructor reads each setting from _conf, using keys built as the name plus a suffix.
 /// </summary>
 public class AD_MK : Enemy {
 
@@ -16,11 +15,11 @@ public class AD_MK : Enemy {
 
         // float.Parse throws if a key's value is not a number, so every listed key has to be
         // present and numeric.
-        timeFiring = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_TIME_FIRING", EnemyConfiguration.CONF_TYPE.BL_CONF), System.Globalization.CultureInfo.InvariantCulture);
-        weaponRotSpeed = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_WEAPON_ROT_SPEED", EnemyConfiguration.CONF_TYPE.BL_CONF), System.Globalization.CultureInfo.InvariantCulture);
+        timeFiring = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_TIME_FIRING", _conf), System.Globalization.CultureInfo.InvariantCulture);
+        weaponRotSpeed = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_WEAPON_ROT_SPEED", _conf), System.Globalization.CultureInfo.InvariantCulture);
 
-        rigthAngle = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_WEAPON_RIGHT_ANGLE", EnemyConfiguration.CONF_TYPE.BL_CONF), System.Globalization.CultureInfo.InvariantCulture);
-        leftAngle = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_WEAPON_LEFT_ANGLE", EnemyConfiguration.CONF_TYPE.BL_CONF), System.Globalization.CultureInfo.InvariantCulture);
+        rigthAngle = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_WEAPON_RIGHT_ANGLE", _conf), System.Globalization.CultureInfo.InvariantCulture);
+        leftAngle = float.Parse(EnemyConfiguration.Instance.GetValueForKey(_name + "_WEAPON_LEFT_ANGLE", _conf), System.Globalization.CultureInfo.InvariantCulture);
 
     }
 

@@ -35,12 +35,12 @@ public class EnemySpawner : TAGameObject
             EventManager.Instance.RaiseEvent(new ObdaRex.EventType(Globals.PLAYER_KILL_END_LEVEL_ENEMY, string.Empty));
         
         EnemyManager.Instance.DeSpawnEnemy(enemyName, _code, _art);
-        (EventManager.Instance as EventManager).RemoveEventListener(Globals.PLAYER_DIED, OnEvent);
         codePrefabList.Remove(_code);
         artPrefabList.Remove(_art);
 
         if (codePrefabList.Count == 0)
         {
+            (EventManager.Instance as EventManager).RemoveEventListener(Globals.PLAYER_DIED, OnEvent);
             codePrefabList.Clear();
             artPrefabList.Clear();
         }

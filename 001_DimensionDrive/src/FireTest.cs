@@ -21,6 +21,7 @@ public class FireTest : MonoBehaviour
     // Use this for initialization
     private void Start()
     {
+        _fire = new BasicFire(weaponType);
         // The array is copied into a list, since FireSimple takes a List.
         _cannonsList = new List<GameObject>();
         for (int i = 0; i < cannons.Length; i++)

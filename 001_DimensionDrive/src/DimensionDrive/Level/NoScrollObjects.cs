@@ -20,8 +20,8 @@ namespace DimensionDrive.Level
 	    }
 
         /// <summary>
-        /// Registers for the flow-exit events each time it runs, so calling it more than once adds
-        /// more listeners.
+        /// Registers for the flow-exit events; the event bus keeps one entry per handler, so calling
+        /// it again adds none.
         /// </summary>
         public void OnInitialize()
         {
@@ -42,8 +42,8 @@ namespace DimensionDrive.Level
 
         private void OnEvent(EventType evt)
         {
-            // Re-registers the same listeners on every event received, so the number of registered
-            // handlers keeps growing with use.
+            // Re-registers the same listeners on every event received; the event bus keeps one
+            // entry per handler, so their number stays the same.
             EventManager.Instance.AddEventListener(Globals.FLOW_LEVEL_ENDED, OnEvent);
             EventManager.Instance.AddEventListener(Globals.FLOW_TO_ENDING, OnEvent);
             EventManager.Instance.AddEventListener(Globals.FLOW_TO_MAIN_MENU, OnEvent);

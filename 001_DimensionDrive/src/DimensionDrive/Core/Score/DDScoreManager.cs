@@ -82,6 +82,7 @@ namespace DimensionDrive.Core.Score
             ObdaRex.EventManager.Instance.AddEventListener(Globals.PU_DATA_CUBE, OnEvent);
             ObdaRex.EventManager.Instance.AddEventListener(Globals.ADD_ENEMIES_COUNT, OnEvent);
             ObdaRex.EventManager.Instance.AddEventListener(Globals.NEW_RESPAWN_POS, OnEvent);
+            ObdaRex.EventManager.Instance.AddEventListener(Globals.FLOW_LEVEL_ENDED, OnEvent);
             ObdaRex.EventManager.Instance.AddEventListener(Globals.PLAYER_DIED, OnEvent);
             ObdaRex.EventManager.Instance.AddEventListener(Globals.ENERGY_WARNING, OnEvent);
 
