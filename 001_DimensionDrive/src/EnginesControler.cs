@@ -1,6 +1,7 @@
 using UnityEngine;
 using PathologicalGames;
 using ObdaRex;
+using EventType = ObdaRex.EventType;
 
 /// <summary>
 /// Drives the main engine animation and returns to Idle when the player dies.

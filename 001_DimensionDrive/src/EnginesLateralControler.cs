@@ -1,6 +1,7 @@
 using UnityEngine;
 using PathologicalGames;
 using ObdaRex;
+using EventType = ObdaRex.EventType;
 
 /// <summary>
 /// Drives the left and right lateral engine animations, each guarded by its own playing flag.

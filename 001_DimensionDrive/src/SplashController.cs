@@ -1,5 +1,6 @@
 using System;
 using ObdaRex;
+using EventType = ObdaRex.EventType;
 using UnityEngine;
 using DimensionDrive.Core.AssetBundles;
 using DimensionDrive.Core.Configuration;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using ObdaRex;
+using EventType = ObdaRex.EventType;
 
 /// <summary>
 /// Raises a configured event after a delay and destroys its GameObject afterwards unless it

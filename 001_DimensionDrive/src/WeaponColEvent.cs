@@ -1,5 +1,6 @@
 using UnityEngine;
 using ObdaRex;
+using EventType = ObdaRex.EventType;
 
 /// <summary>
 /// Collision event carrying the damage amount and the world point of the impact.

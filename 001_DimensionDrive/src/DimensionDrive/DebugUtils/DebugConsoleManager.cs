@@ -1,5 +1,6 @@
 using UnityEngine;
 using ObdaRex;
+using EventType = ObdaRex.EventType;
 using DimensionDrive.Core.Configuration;
 using DimensionDrive.Weapons.Player;
 using Opencoding.CommandHandlerSystem;

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using ObdaRex;
+using EventType = ObdaRex.EventType;
 using DimensionDrive.Core.Language;
 using DimensionDrive.UI;
 

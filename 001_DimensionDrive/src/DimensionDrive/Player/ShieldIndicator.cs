@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using ObdaRex;
+using EventType = ObdaRex.EventType;
 
 namespace DimensionDrive.Player
 {

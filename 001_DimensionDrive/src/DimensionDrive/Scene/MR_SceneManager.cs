@@ -7,6 +7,7 @@ namespace DimensionDrive.Scene  {
 	using UnityEngine;
 	using UnityEngine.UI;
 	using ObdaRex;
+	using EventType = ObdaRex.EventType;
 
 	/// <summary>
 	/// Mission report screen: hides the HUD and ship until the blinds open, then lets player 1 pick

@@ -7,6 +7,7 @@ namespace DimensionDrive.Secenes.MainMenu
 	using System;
 	using UnityEngine;
 	using ObdaRex;
+	using EventType = ObdaRex.EventType;
 
 	/// <summary>
 	/// Save-slot picker: browse slots, delete after confirmation, select one, save, then slide off
