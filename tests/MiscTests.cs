@@ -58,15 +58,20 @@ namespace DimensionDrive.Tests
             LevelRig.Manager<DimensionDrive.Audio.DDSoundManager>();
         }
 
-        [Fact]
-        public void JumpsCompleteAnAchievementThatANewRunReadsBack()
+        private static void StartLevelWithAchievements(int level)
         {
-            GameCore.Instance.CurrentLevel = 0;                         // the tutorial has no cutscene flag
+            GameCore.Instance.CurrentLevel = level;
             Make<AchievementsManager>("AchievementsManager");           // its scene keeps it from the boot on
             Run(0.1f);
             LevelRig.Manager<EnemyWeaponsManager>();
             Make<LevelAsyncLoader>("LevelAsyncLoader");                 // the level registers the trackers
             Run(0.1f);
+        }
+
+        [Fact]
+        public void JumpsCompleteAnAchievementThatANewRunReadsBack()
+        {
+            StartLevelWithAchievements(0);                              // the tutorial has no cutscene flag
             for (int i = 0; i < 29; i++)                                // 30 needed
                 Raise(Globals.PLAYER_JUMP);
             Assert.Equal(States.IN_PROGRESS, State(Types.GHOST));
@@ -82,12 +87,7 @@ namespace DimensionDrive.Tests
         [Fact]
         public void TheMillionthShotOnALateLevelCompletesItsAchievement()
         {
-            GameCore.Instance.CurrentLevel = 9;
-            Make<AchievementsManager>("AchievementsManager");
-            Run(0.1f);
-            LevelRig.Manager<EnemyWeaponsManager>();
-            Make<LevelAsyncLoader>("LevelAsyncLoader");
-            Run(0.1f);
+            StartLevelWithAchievements(9);
             for (int i = 1; i < Globals.ONE_MIL; i++)
                 Raise(Globals.ACH_MILLION);
             Assert.Equal(States.IN_PROGRESS, State(Types.ONEMILLION));
